@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyOnTrigger : MonoBehaviour {
+	
+	/// <summary>
+	/// Any trigger contact destroys this object, whatever entered.
+	/// </summary>
+	void OnTriggerEnter() {
+		Destroy (gameObject);
+	}
+}

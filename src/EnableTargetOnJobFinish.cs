@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class EnableTargetOnJobFinish : MonoBehaviour {
+	public MonoBehaviour script;
+	public string job = "TextureLoad";
+
+	/// <summary>
+	/// This is called by name through messages. It acts only when the finished job matches the
+	/// configured one.
+	/// </summary>
+	void Finished(string job) {
+		if (this.job == job) {
+			script.enabled = true;
+		}
+	}
+}

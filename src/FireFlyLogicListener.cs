@@ -1,0 +1,194 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class FireFlyLogicListener : LogicListener
+{
+    public GameObject ParticleEffectOnClick;
+    public StareBarScaler stareProgressBar;
+
+    private Shader OutlineShader;
+    private GameObject copy;
+
+    private float selectionTimer = 0f;
+
+    private bool sel;
+
+    private bool isSelecting;
+
+    private static Dictionary<string, int> db;
+    private static Dictionary<string, int> dd;
+
+    /// <summary>
+    /// True shows the click effect and fills the stare bar at once; false hides it and cancels any
+    /// selection in progress.
+    /// </summary>
+    public bool selected
+    {
+        get { return sel; }
+        set
+        {
+            sel = value;
+            ParticleEffectOnClick.SetActive(value);
+            if (value)
+            {
+                stareProgressBar.setFullImmediately();
+            }
+            else
+            {
+                StopSelecting();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Builds an outlined duplicate at the same pose, shown only if already selected.
+    /// </summary>
+    private void Enter()
+    {
+        OutlineShader = (Shader)Resources.Load("Shaders/outlineShader", typeof(Shader));
+        // Instantiate appends "(Clone)" to the name, so the original name is copied back.
+        copy = Object.Instantiate(this.gameObject);
+        copy.name = this.name;
+        copy.transform.position = this.gameObject.transform.position;
+        copy.transform.rotation = this.gameObject.transform.rotation;
+
+        //disable all other scripts on the copy object
+        ChangeShader(copy, this.OutlineShader);
+
+        copy.SetActive(selected);
+    }
+
+    /// <summary>
+    /// The string overload only stops coroutines started by name, as ProcessSelecting is. A
+    /// selected object keeps its full bar.
+    /// </summary>
+    public void StopSelecting()
+    {
+        selectionTimer = 0;
+        isSelecting = false;
+        if (!selected)
+        {
+            stareProgressBar.fillPercent = 0;
+        }
+        this.StopCoroutine("ProcessSelecting");
+    }
+
+    /// <summary>
+    /// Expects Enter to have created the copy.
+    /// </summary>
+    public void Unselect()
+    {
+        selected = false;
+        StopSelecting();
+        copy.SetActive(false);
+    }
+
+    private void ChangeShader(GameObject target, Shader shader)
+    {
+        // Renderer.material makes a per-renderer instance, so the original's shared material keeps
+        // its shader.
+        Renderer[] rkids = target.GetComponentsInChildren<Renderer>();
+        foreach (Renderer n in rkids)
+        {
+            n.material.shader = shader;
+        }
+
+        MonoBehaviour[] scripts = target.GetComponentsInChildren<MonoBehaviour>();
+        foreach (MonoBehaviour script in scripts)
+        {
+            Object.Destroy(script);
+        }
+    }
+
+    public override void LogicEventHandler(Dictionary<string, object> logicEvent)
+    {
+        if (logicEvent.ContainsKey("Type"))
+        {
+            string type = (string)logicEvent["Type"];
+
+            switch (type)
+            {
+                case "Action":
+                    HandleAction(logicEvent);
+                    break;
+
+                case "Notification":
+                    HandleNotification(logicEvent);
+                    break;
+            }
+        }
+    }
+
+    private void HandleAction(Dictionary<string, object> logicEvent)
+    {
+        // A Type of Action must also carry an Action key, or the indexer throws.
+        string action = (string)logicEvent["Action"];
+
+        if (action == "Enter")
+        {
+            Enter();
+        }
+    }
+
+    private void HandleNotification(Dictionary<string, object> logicEvent)
+    {
+        string notification = (string)logicEvent["Notification"];
+
+        switch (notification)
+        {
+            case "Target":
+                HandleTarget(logicEvent);
+                break;
+        }
+    }
+
+    private void HandleTarget(Dictionary<string, object> logicEvent)
+    {
+        GameObject target = (GameObject)logicEvent["Target"];
+        // Target notifications are ignored until Enter has built the copy, and for any object but
+        // this one.
+        if (copy != null)
+        {
+            if (target == this.gameObject)
+            {
+                // Needs a MeshSelectorController on the parent; the others are told to stop before
+                // this one starts.
+                this.gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>().stopSelectingAllOthers(this.gameObject.name);
+                StartCoroutine("ProcessSelecting", logicEvent);
+            }
+        }
+    }
+
+    private void Selected(Dictionary<string, object> logicEvent)
+    {
+        selected = true;
+        isSelecting = false;
+
+        this.gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>().unselectAllOtherFireflies(this.gameObject.name);
+
+        Dictionary<string, object> sel = new Dictionary<string, object>();
+        sel["Type"] = "Notification";
+        sel["Notification"] = "Selected";
+        sel["Selected"] = this.gameObject;
+        AsyncRaiseLogicEvent(sel);
+    }
+
+    IEnumerator ProcessSelecting(Dictionary<string, object> logEv)
+    {
+        while (!selected)
+        {
+            // Dividing by timeScale keeps the rate in real time: 25 per second reaches 100 after
+            // four seconds of staring.
+            selectionTimer += 25 * Time.deltaTime / Time.timeScale;
+            stareProgressBar.fillPercent = (float)selectionTimer;
+            if (selectionTimer >= 100f)
+            {
+                copy.SetActive(true);
+                // Selected sets selected to true, which ends the loop after this frame's yield.
+                Selected(logEv);
+            }
+            yield return new WaitForEndOfFrame();
+        }
+    }
+}
