@@ -4,8 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using ChildcareHelper = TransformHelper;
-
 /// <summary>
 /// 
 /// Entity is the abstract type of all game objects that has a number of states and has logic business.

@@ -24,7 +24,8 @@ public class GamePlayStage : Stage
         {
             Dictionary<string, object> terminationInfo = new Dictionary<string, object>();
             terminationInfo["Selected"] = GameObject.FindGameObjectWithTag("Player").name;
-            terminationInfo["Next"] = destination;
+            terminationInfo["Next"] = loadingScene;
+            terminationInfo["Destination"] = destination;
             terminationInfo["Character"] = character;
             terminationInfo["Camera"] = camera;
             GameObject cameraWrapper = GameObject.FindGameObjectWithTag("MainCameraWrapper");

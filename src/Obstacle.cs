@@ -2,11 +2,6 @@ using UnityEngine;
 
 using DL;
 
-public enum ObstacleType
-{
-    Fixed, Soft, Hard, Spider,
-}
-
     /// <summary>
     /// Obstacle with a type-based score and sound keys for crushing and flying past.
     /// </summary>
