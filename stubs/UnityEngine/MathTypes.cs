@@ -136,6 +136,8 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys;
 
+		public AnimationCurve() { keys = new Keyframe[0]; }
+
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
 
 		/// <summary>Linear between keys, held flat before the first and after the last; 0 with no keys.</summary>
