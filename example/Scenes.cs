@@ -300,7 +300,7 @@ public static class Scenes
 				} else if (theme == "Lava" && s == 2) {
 					Web(step);
 				} else {
-					Rock(step, theme + "Rock", t == 0 ? ObstacleType.Soft : ObstacleType.Hard);
+					Rock(step, theme + "Rock", s == 0 ? ObstacleType.Soft : s == 1 ? ObstacleType.Hard : ObstacleType.Fixed);
 				}
 			}
 		}

@@ -56,7 +56,8 @@ public class AudioManager : MonoBehaviour {
 	IEnumerator SwitchSongsRoutine(AudioClip song, float volume) {
 		AudioSource source = Source;
 		if (source.isPlaying) {
-			yield return StartCoroutine(AudioFade(source, source.volume, 0, FadeDuration, null));
+			// The fade out keeps its pace from whatever volume is left, so quick switches still end.
+			yield return StartCoroutine(AudioFade(source, source.volume, 0, FadeDuration * source.volume, null));
 		}
 		source.clip = song;
 		source.loop = true;

@@ -42,7 +42,7 @@ namespace UnityEngine
 		/// <summary>Back to a clean engine: no objects, scenes, assets or input, time at zero, a new data folder.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects) {
+			foreach (GameObject go in objects.ToArray()) {
 				MarkDestroyed(go);
 			}
 			objects.Clear();
