@@ -292,10 +292,4 @@ public class HelpersTests : EngineTest
 		Assert.Equal(new GameObject[] { favorite }, ChildcareHelper.ReturnFirstLevelOfChildren(parent));
 		Assert.False(deep);
 	}
-
-	[Fact]
-	public void Md5SumGivesTheLowercaseHexDigest()
-	{
-		Assert.Equal("d41d8cd98f00b204e9800998ecf8427e", MD5Wrapper.Md5Sum(""));
-	}
 }

@@ -56,7 +56,6 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		public int nameHash { get; internal set; }
-		public int fullPathHash { get { return nameHash; } }
 		public float normalizedTime { get; internal set; }
 		public float length { get; internal set; }
 	}
@@ -112,7 +111,6 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
 		public void SetTrigger(int id) { triggers.Add(id); }
-		public void ResetTrigger(string name) { triggers.Remove(StringToHash(name)); }
 		public void SetBool(string name, bool value) { bools[StringToHash(name)] = value; }
 		public bool GetBool(string name) { bool value; return bools.TryGetValue(StringToHash(name), out value) && value; }
 

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-		public bool CompareTag(string tag) { return m_GameObject.CompareTag(tag); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
@@ -44,8 +43,6 @@ namespace UnityEngine
 				}
 			}
 		}
-
-		public bool isActiveAndEnabled { get { return m_Enabled && m_GameObject.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -69,15 +66,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine, null); }
 		public void StopCoroutine(string methodName) { Engine.StopCoroutine(this, null, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
-
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(Engine.InvokeLater(this, methodName, time));
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class YieldInstruction
@@ -114,6 +103,5 @@ namespace UnityEngine
 	{
 		public bool allowSceneActivation = true;
 		public bool isDone { get; internal set; }
-		public float progress { get { return isDone ? 1f : 0.9f; } }
 	}
 }

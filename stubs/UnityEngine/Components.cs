@@ -7,16 +7,6 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
-
-		public static Shader Find(string name)
-		{
-			Shader shader;
-			if (!found.TryGetValue(name, out shader)) {
-				found[name] = shader = new Shader { name = name };
-			}
-			return shader;
-		}
 	}
 
 	public class Material : Object
@@ -25,9 +15,6 @@ namespace UnityEngine
 		public Shader shader;
 		public int renderQueue = 2000;
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-
-		public Material() {}
-		public Material(Shader shader) { this.shader = shader; }
 
 		public void SetTextureOffset(string name, Vector2 offset) { offsets[name] = offset; }
 		public Vector2 GetTextureOffset(string name) { Vector2 o; return offsets.TryGetValue(name, out o) ? o : Vector2.zero; }
@@ -218,7 +205,7 @@ namespace UnityEngine
 		/// <summary>The first enabled camera tagged "MainCamera".</summary>
 		public static Camera main
 		{
-			get { return Array.Find(allCameras, c => c.CompareTag("MainCamera")); }
+			get { return Array.Find(allCameras, c => c.gameObject.CompareTag("MainCamera")); }
 		}
 
 		Vector3 ViewDirection(float viewportX, float viewportY)

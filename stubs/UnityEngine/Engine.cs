@@ -499,12 +499,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal static IEnumerator InvokeLater(MonoBehaviour target, string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Send(target, methodName, null, false);
-		}
-
 		// ------------------------------------------------------------------ input for the next frame
 
 		/// <summary>Presses a key for the next frame (GetKeyDown and GetKey).</summary>

@@ -18,8 +18,6 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
@@ -76,13 +74,6 @@ namespace UnityEngine
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
-		public bool Intersects(Bounds other)
-		{
-			return min.x <= other.max.x && max.x >= other.min.x
-				&& min.y <= other.max.y && max.y >= other.min.y
-				&& min.z <= other.max.z && max.z >= other.min.z;
-		}
-
 		/// <summary>The smallest axis-aligned box around the points.</summary>
 		public static Bounds Around(IEnumerable<Vector3> points)
 		{
@@ -106,7 +97,6 @@ namespace UnityEngine
 
 		public Vector3 origin { get { return m_Origin; } }
 		public Vector3 direction { get { return m_Direction; } }
-		public Vector3 GetPoint(float distance) { return m_Origin + m_Direction * distance; }
 	}
 
 	public static class Random
