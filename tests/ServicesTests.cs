@@ -173,10 +173,11 @@ public class ServicesTests : EngineTest, System.IDisposable
 		Assert.Contains("dimension=full_320x480", url);
 		Assert.Contains("language=EN", url);
 
-		GameObject reporter = FenteRa.AdReporter.Instance.gameObject;
-		reporter.SendMessage("OnApplicationFocus", true);
+		// The board's first Start made the reporter; a new engine needs it made again.
+		Assert.NotNull(FenteRa.AdReporter.Instance);
+		Engine.Focus(true);
 		Assert.Empty(VRAd.Toolkit.Reported);
-		reporter.SendMessage("OnApplicationFocus", false);
+		Engine.Focus(false);
 		Assert.Equal(new[] { "report" }, VRAd.Toolkit.Reported);
 	}
 

@@ -512,6 +512,16 @@ namespace UnityEngine
 			Input.pending.mousePosition = position;
 		}
 
+		/// <summary>The application gains or loses focus: every behaviour of an active object hears it.</summary>
+		public static void Focus(bool focus)
+		{
+			foreach (MonoBehaviour b in Behaviours()) {
+				if (b.gameObject.activeInHierarchy) {
+					Send(b, "OnApplicationFocus", focus, true);
+				}
+			}
+		}
+
 		/// <summary>A touch in the next frame.</summary>
 		public static void Touch(TouchPhase phase, Vector2 position)
 		{
