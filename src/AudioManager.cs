@@ -5,6 +5,7 @@ using System.Collections;
 /// Plays the music. The first use creates an "AudioManager" object with an AudioSource that is
 /// kept across scenes; a second copy removes itself.
 /// </summary>
+[RequireComponent(typeof(AudioSource))]
 public class AudioManager : MonoBehaviour {
 
 	public delegate void FadeCallback();
@@ -18,20 +19,9 @@ public class AudioManager : MonoBehaviour {
 			if (_instance == null) {
 				GameObject go = new GameObject();
 				go.name = "AudioManager";
-				go.AddComponent<AudioSource>();
 				_instance = go.AddComponent<AudioManager>();
 			}
 			return _instance;
-		}
-	}
-
-	private AudioSource Source {
-		get {
-			AudioSource source = GetComponent<AudioSource>();
-			if (source == null) {
-				source = gameObject.AddComponent<AudioSource>();
-			}
-			return source;
 		}
 	}
 
@@ -54,7 +44,7 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	IEnumerator SwitchSongsRoutine(AudioClip song, float volume) {
-		AudioSource source = Source;
+		AudioSource source = GetComponent<AudioSource>();
 		if (source.isPlaying) {
 			// The fade out keeps its pace from whatever volume is left, so quick switches still end.
 			yield return StartCoroutine(AudioFade(source, source.volume, 0, FadeDuration * source.volume, null));

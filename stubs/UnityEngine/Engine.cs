@@ -43,7 +43,9 @@ namespace UnityEngine
 		public static void Reset()
 		{
 			foreach (GameObject go in objects.ToArray()) {
-				MarkDestroyed(go);
+				if (!go.destroyed) {
+					MarkDestroyed(go);
+				}
 			}
 			objects.Clear();
 			assets.Clear();

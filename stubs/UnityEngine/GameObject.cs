@@ -68,7 +68,7 @@ namespace UnityEngine
 			if (m_Active == value) {
 				return;
 			}
-			List<Behaviour> wasActive = Engine.ActiveBehaviours(this);
+			List<Behaviour> wasActive = value ? null : Engine.ActiveBehaviours(this);
 			m_Active = value;
 			if (isAsset || Engine.building) {
 				return;

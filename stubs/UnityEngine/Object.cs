@@ -101,9 +101,6 @@ namespace UnityEngine
 				if (!go.activeInHierarchy) {
 					continue;
 				}
-				if (type.IsInstanceOfType(go)) {
-					return go;
-				}
 				foreach (Component c in go.components) {
 					if (type.IsInstanceOfType(c)) {
 						return c;

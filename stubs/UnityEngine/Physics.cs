@@ -159,15 +159,14 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> all = new List<Collider>(Colliders(~0));
+			List<Collider> receiving = all.FindAll(Receives);
+			HashSet<Collider> receivers = new HashSet<Collider>(receiving);
 			HashSet<long> now = new HashSet<long>();
 			List<Collider[]> started = new List<Collider[]>();
-			foreach (Collider a in all) {
-				if (!Receives(a)) {
-					continue;
-				}
+			foreach (Collider a in receiving) {
 				Bounds boxA = a.bounds;
 				foreach (Collider b in all) {
-					if (a == b || a.transform.root == b.transform.root || (Receives(b) && a.GetInstanceID() > b.GetInstanceID())) {
+					if (a == b || a.transform.root == b.transform.root || (receivers.Contains(b) && a.GetInstanceID() > b.GetInstanceID())) {
 						continue;
 					}
 					Bounds boxB = b.bounds;
