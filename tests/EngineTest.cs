@@ -31,6 +31,20 @@ public abstract class EngineTest
 		}
 	}
 
+	/// <summary>Starts from the logo and runs until the main menu is up.</summary>
+	protected static void ToMainMenu()
+	{
+		LoadExampleScene("Logo");
+		RunUntil(() => Application.loadedLevelName == "MainMenu", 600);
+	}
+
+	/// <summary>In the main menu, looks down at the Start bar (turned by yaw) until the run begins.</summary>
+	protected static void StartFromMenu(float yaw = 0)
+	{
+		Scenes.Look(20, yaw);
+		RunUntil(() => Application.loadedLevelName == "Gameplay", 600);
+	}
+
 	/// <summary>Runs frames until the condition holds; fails the test when it never does.</summary>
 	protected static void RunUntil(Func<bool> condition, int maxFrames = 3000)
 	{

@@ -9,10 +9,8 @@ public abstract class GameplayTest : EngineTest
 
 	protected void StartRun()
 	{
-		LoadExampleScene("Logo");
-		RunUntil(() => Application.loadedLevelName == "MainMenu", 600);
-		Scenes.Look(20, 0);
-		RunUntil(() => Application.loadedLevelName == "Gameplay", 600);
+		ToMainMenu();
+		StartFromMenu();
 		Engine.Step();
 		Lamper = GameManager.instance.player.GetComponent<Baselamper>();
 	}
@@ -102,13 +100,11 @@ public class GameplayTests : GameplayTest
 	[Fact]
 	public void MenuMusicFadesOutForTheRunWhoseFirstPipeSongFadesIn()
 	{
-		LoadExampleScene("Logo");
-		RunUntil(() => Application.loadedLevelName == "MainMenu", 600);
+		ToMainMenu();
 		AudioSource menu = GameObject.Find("MenuMusic").GetComponent<AudioSource>();
 		Engine.Run(51);
 		Assert.InRange(menu.volume, 0.4f, 0.6f);
-		Scenes.Look(20, 0);
-		RunUntil(() => Application.loadedLevelName == "Gameplay", 600);
+		StartFromMenu();
 		Assert.Equal(1f, menu.volume);
 
 		Engine.Run(26);

@@ -5,12 +5,6 @@ using Xunit;
 /// <summary>Jobs 1, 2, 3, 4 and 8, each run from its start through the example's scenes.</summary>
 public class StageFlowTests : EngineTest
 {
-	static void ToMainMenu()
-	{
-		LoadExampleScene("Logo");
-		RunUntil(() => Application.loadedLevelName == "MainMenu", 600);
-	}
-
 	// Job 1: the game initiates the first scene's stage, loads the scene its termination names
 	// under "Next" and initiates the stage found there.
 	[Fact]
@@ -81,8 +75,7 @@ public class StageFlowTests : EngineTest
 	{
 		ToMainMenu();
 		GameObject.Find("MainCameraWrapper").transform.rotation = Quaternion.Euler(0, 10, 0);
-		Scenes.Look(20, -10);
-		RunUntil(() => Application.loadedLevelName == "Gameplay", 600);
+		StartFromMenu(-10);
 
 		GameObject player = GameManager.instance.player;
 		Assert.Equal("LamperOriginal", player.name);
@@ -100,8 +93,7 @@ public class StageFlowTests : EngineTest
 	public void AfterDeathLookingUpGoesThroughLoadingToANewRun()
 	{
 		ToMainMenu();
-		Scenes.Look(20, 0);
-		RunUntil(() => Application.loadedLevelName == "Gameplay", 600);
+		StartFromMenu();
 		GameObject first = GameManager.instance.player;
 		Engine.Run(10);
 		first.GetComponent<Baselamper>().Die();
