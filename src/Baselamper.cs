@@ -134,7 +134,7 @@ public abstract class Baselamper : ILamper
 
     public float rawMultiplierCollectable{
         get{
-            return multiplierDistance;
+            return multiplierCollectable;
         }
     }
 
@@ -336,9 +336,11 @@ public abstract class Baselamper : ILamper
         switch (hitTransform.tag) {
         case "SoftPowerUp":
             SoftPowerUp = true;
+            SoftPowerUpCollected++;
             break;
         case "HardPowerUp":
             HardPowerUp = true;
+            HardPowerUpCollected++;
             break;
         default:
             hit = false;

@@ -59,6 +59,11 @@ public class Coin : AbstractItem {
 		Initiate();
 	}
 	
+	// A coin switched off before RespawnCoin ends loses that coroutine; switching it on again frees it.
+	void OnEnable() {
+		Initiate();
+	}
+	
 	protected override void Initiate() {
 		Used = false;
 	}

@@ -146,16 +146,22 @@ public class FireFlyLogicListener : LogicListener
     private void HandleTarget(Dictionary<string, object> logicEvent)
     {
         GameObject target = (GameObject)logicEvent["Target"];
-        // Target notifications are ignored until Enter has built the copy, and for any object but
-        // this one.
+        // Target notifications are ignored until Enter has built the copy. Looking at one of the
+        // controller's bounding objects stops every selection.
         if (copy != null)
         {
-            if (target == this.gameObject)
+            MeshSelectorController controller = this.gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>();
+            if (target == this.gameObject && !isSelecting)
             {
                 // Needs a MeshSelectorController on the parent; the others are told to stop before
                 // this one starts.
-                this.gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>().stopSelectingAllOthers(this.gameObject.name);
+                controller.stopSelectingAllOthers(this.gameObject.name);
+                isSelecting = true;
                 StartCoroutine("ProcessSelecting", logicEvent);
+            }
+            else if (controller.boundingObjects.Contains(target))
+            {
+                controller.stopSelectingAllFireflies();
             }
         }
     }

@@ -46,8 +46,8 @@ public class LookLamper : Baselamper {
 					transform.position = Vector3.MoveTowards(transform.position, CameraHolder.transform.position + CameraHolder.transform.forward * distance, Time.deltaTime * 6);
 				}
 
-				if (ForwardSpeed <= MaxSpeed) {
-					ForwardSpeed += Time.deltaTime / 40;
+				if (forwardSpeed <= MaxSpeed) {
+					forwardSpeed += Time.deltaTime / 40;
 				}
 			}
 		}

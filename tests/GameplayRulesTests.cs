@@ -26,10 +26,13 @@ public class GameplayRulesTests : GameplayTest
 		Assert.InRange(Lamper.transform.position.z - z, 1.9f, 2.1f);
 	}
 
-	[Fact]
-	public void ForwardSpeedGrowsUntilItPassesMaxSpeed()
+	[Theory]
+	[InlineData("LamperOriginal")]
+	[InlineData("LamperLook")]
+	public void ForwardSpeedGrowsUntilItPassesMaxSpeedLeavingTheBoostOut(string character)
 	{
-		StartRun();
+		StartRun(character);
+		Lamper.speedBoost = 5;
 		float speed = Lamper.forwardSpeed;
 		Engine.Run(50);
 		Assert.Equal(speed + 50 * 0.02f / 40, Lamper.forwardSpeed, 4);
@@ -77,6 +80,26 @@ public class GameplayRulesTests : GameplayTest
 		Assert.True(Lamper.SoftPowerUp && Lamper.HardPowerUp);
 		RunUntil(() => !Lamper.SoftPowerUp && !Lamper.HardPowerUp, 30);
 		Assert.False(particles.transform.GetChild(0).gameObject.activeSelf || particles.transform.GetChild(1).gameObject.activeSelf);
+
+		// Death reports how many of each were picked up.
+		RockAhead(1.1f, ObstacleType.Fixed);
+		Engine.Run(20);
+		Assert.Contains(new KeyValuePair<string, float?>("PowerUp:Soft", 1), GameAnalyticsSDK.GameAnalytics.DesignEvents);
+		Assert.Contains(new KeyValuePair<string, float?>("PowerUp:Hard", 1), GameAnalyticsSDK.GameAnalytics.DesignEvents);
+	}
+
+	[Fact]
+	public void ACoinSwitchedOffWhileUsedCanBeCollectedOnceSwitchedOnAgain()
+	{
+		StartRun();
+		GameObject coin = Scenes.Coin(Scenes.Make("CoinStrip"), Vector3.zero);
+		coin.transform.position = Ahead(1.1f);
+		RunUntil(() => GameManager.instance.coins == 1, 20);
+		coin.SetActive(false);
+		Engine.Step();
+		coin.SetActive(true);
+		coin.transform.position = Ahead(1.1f);
+		RunUntil(() => GameManager.instance.coins == 2, 20);
 	}
 
 	[Fact]

@@ -291,15 +291,17 @@ public class ServicesRulesTests : EngineTest, IDisposable
 	}
 
 	[Fact]
-	public void LookingAtAnotherFireflyStopsAndEmptiesTheFirst()
+	public void LookingElsewhereStopsAndEmptiesAFireflyAndLookingBackFillsItOnce()
 	{
 		FireFlyLogicListener first = null, second = null;
+		GameObject fence = null;
 		ServicesTests.Load(() => {
 			Scenes.Make("Logic").AddComponent<MainMenuLogic>();
 			GameObject flies = Scenes.Make("Fireflies");
 			flies.AddComponent<MeshSelectorController>();
 			first = ServicesTests.FireFly("First", flies, 0);
 			second = ServicesTests.FireFly("Second", flies, 3);
+			fence = Scenes.Make("Fence", flies, "LookAway");
 		});
 		Logic logic = UnityEngine.Object.FindObjectOfType<MainMenuLogic>();
 		logic.Launch();
@@ -313,6 +315,16 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		Assert.Equal(0f, first.stareProgressBar.fillPercent);
 		Assert.True(second.stareProgressBar.fillPercent > 0);
 		Assert.False(first.selected || second.selected);
+
+		logic.RaiseLogicEvent(Target(fence));
+		Engine.Run(40);
+		Assert.Equal(0f, second.stareProgressBar.fillPercent);
+
+		logic.RaiseLogicEvent(Target(second.gameObject));
+		logic.RaiseLogicEvent(Target(second.gameObject));
+		Engine.Run(40);
+		// 25 a second: one fill, not two.
+		Assert.InRange(second.stareProgressBar.fillPercent, 20f, 21f);
 	}
 
 	[Fact]
@@ -395,7 +407,7 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		Assert.Equal("", speed.GetComponent<TextMesh>().text);
 		Engine.Step();
 		Assert.Equal("7", speed.GetComponent<TextMesh>().text);
-		Assert.Equal("2", multiplier.GetComponent<TextMesh>().text);
+		Assert.Equal("1", multiplier.GetComponent<TextMesh>().text);
 
 		GameManager.instance.player = null;
 		Engine.Run(5);
