@@ -34,7 +34,12 @@ public static class Program
 				}
 				break;
 			case "key":
-				Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1]));
+				KeyCode key;
+				if (!Enum.TryParse(words[1], out key)) {
+					Console.Error.WriteLine("[host] unknown key: " + line);
+					return 2;
+				}
+				Engine.PressKey(key);
 				break;
 			case "look":
 				Scenes.Look(float.Parse(words[1]), float.Parse(words[2]));

@@ -148,7 +148,8 @@ public static class Scenes
 		GameObject coinPanel = Make("CoinPanel", head, "coinPanel");
 		Make("CoinsText", coinPanel, "CoinsText").AddComponent<TextMesh>();
 		GameObject distancePanel = Make("DistancePanel", head, "distancePanel");
-		Make("Score", distancePanel).AddComponent<ScoreTracker>();
+		// The final tally runs after death, when the distance panel is hidden.
+		Make("Score", head).AddComponent<ScoreTracker>();
 
 		GameObject scorePanel = Make("ScorePanel", head, "scorePanel");
 		Make("YouDied", scorePanel, "YouDied");
@@ -239,7 +240,9 @@ public static class Scenes
 		label.AddComponent<TranslateToLocalLanguage>();
 
 		GameObject music = Make("MenuMusic");
-		music.AddComponent<AudioSource>().clip = Clip("MenuSong");
+		AudioSource song = music.AddComponent<AudioSource>();
+		song.clip = Clip("MenuSong");
+		song.loop = true;
 		music.AddComponent<MenuMusicPlayer>();
 	}
 
@@ -305,9 +308,11 @@ public static class Scenes
 			}
 		}
 		if (theme == "Treasure") {
-			GameObject powerUps = Make("PowerUps", pool);
-			Box("SoftPowerUp", Make("Step0", powerUps), Vector3.zero, Vector3.one, true).tag = "SoftPowerUp";
-			Coin(Make("Step1", powerUps), Vector3.zero);
+			foreach (string kind in new string[] { "SoftPowerUp", "HardPowerUp" }) {
+				GameObject powerUps = Make(kind + "s", pool);
+				Box(kind, Make("Step0", powerUps), Vector3.zero, Vector3.one, true).tag = kind;
+				Coin(Make("Step1", powerUps), Vector3.zero);
+			}
 		}
 	}
 

@@ -7,9 +7,14 @@ public abstract class GameplayTest : EngineTest
 {
 	protected Baselamper Lamper;
 
-	protected void StartRun()
+	protected void StartRun(string character = "LamperOriginal")
 	{
 		ToMainMenu();
+		// The other character's bar stands to the right.
+		if (character != "LamperOriginal") {
+			Scenes.Look(0, 30);
+			RunUntil(() => GameManager.instance.selectedLamper == character, 400);
+		}
 		StartFromMenu();
 		Engine.Step();
 		Lamper = GameManager.instance.player.GetComponent<Baselamper>();
@@ -95,6 +100,9 @@ public class GameplayTests : GameplayTest
 		Assert.Single(events, name => name.StartsWith("KilledBy:"));
 		Assert.Contains("PowerUp:Soft", events);
 		Assert.Contains("PowerUp:Hard", events);
+
+		Engine.Run(80);
+		Assert.Equal(((int)Lamper.ScoreFinal).ToString(), GameObject.Find("Score").GetComponent<TextMesh>().text);
 	}
 
 	[Fact]
@@ -104,6 +112,7 @@ public class GameplayTests : GameplayTest
 		AudioSource menu = GameObject.Find("MenuMusic").GetComponent<AudioSource>();
 		Engine.Run(51);
 		Assert.InRange(menu.volume, 0.4f, 0.6f);
+		Assert.True(menu.isPlaying);
 		StartFromMenu();
 		Assert.Equal(1f, menu.volume);
 

@@ -65,8 +65,11 @@ public class HelpersTests : EngineTest
 	public void EquippedItemsMoveThroughTheHeldItemBetweenSlots()
 	{
 		InvBaseItem sword = new InvBaseItem { id = 7, name = "Sword", slot = InvBaseItem.Slot.Weapon };
+		sword.attachment = Engine.Asset("SwordModel", () => Scenes.Make("SwordModel"));
 		Scenes.Make("Database").AddComponent<InvDatabase>().items.Add(sword);
 		GameObject hero = Scenes.Make("Hero");
+		InvAttachmentPoint hand = Scenes.Make("RightHand", hero).AddComponent<InvAttachmentPoint>();
+		hand.slot = InvBaseItem.Slot.Weapon;
 		InvEquipment equipment = hero.AddComponent<InvEquipment>();
 		hero.AddComponent<EquipItems>().itemIDs = new int[] { 7 };
 		UIEquipmentSlot weaponSlot = Scenes.Make("WeaponSlot").AddComponent<UIEquipmentSlot>();
@@ -82,10 +85,13 @@ public class HelpersTests : EngineTest
 		Assert.Same(sword, equipped.baseItem);
 		Assert.Equal(7, equipped.id);
 		Assert.Null(hero.GetComponent<EquipItems>());
+		Assert.StartsWith("SwordModel", hand.transform.GetChild(0).name);
 
 		weaponSlot.SendMessage("OnClick");
 		Assert.Same(equipped, UIItemSlot.heldItem);
 		Assert.Null(equipment.GetItem(InvBaseItem.Slot.Weapon));
+		Engine.Step();
+		Assert.Equal(0, hand.transform.childCount);
 		bagSlot.SendMessage("OnClick");
 		Assert.Null(UIItemSlot.heldItem);
 		Assert.Same(equipped, bagSlot.storage.GetItem(2));

@@ -1,6 +1,7 @@
 // Stand-in for NGUI (outside UI package): the inventory example's item, database, equipment,
 // storage and slot classes, written from their callers (EquipItems, EquipRandomItem,
-// UIEquipmentSlot, UIStorageSlot, SyncSpriteRenderer).
+// UIEquipmentSlot, UIStorageSlot, SyncSpriteRenderer). As in the engine, NGUI compiles into the
+// scripts' assembly (src/Scripts.csproj), so equipping reaches the kept InvAttachmentPoint.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -23,6 +24,8 @@ public class InvBaseItem
 	public Slot slot;
 	public int minItemLevel = 1;
 	public int maxItemLevel = 1;
+	/// <summary>The model shown on the matching InvAttachmentPoint while the item is equipped.</summary>
+	public GameObject attachment;
 }
 
 public class InvGameItem
@@ -100,6 +103,11 @@ public class InvEquipment : MonoBehaviour
 		}
 		InvGameItem previous = GetItem(slot);
 		equipped[slot] = item;
+		foreach (InvAttachmentPoint point in GetComponentsInChildren<InvAttachmentPoint>()) {
+			if (point.slot == slot) {
+				point.Attach(item != null && item.baseItem != null ? item.baseItem.attachment : null);
+			}
+		}
 		return previous;
 	}
 

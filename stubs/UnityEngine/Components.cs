@@ -174,6 +174,8 @@ namespace UnityEngine
 		[SerializeField] AudioClip m_Clip;
 		[SerializeField] float m_Volume = 1f;
 		public bool loop;
+		/// <summary>On by default: a source with a clip starts playing when its object comes alive.</summary>
+		public bool playOnAwake = true;
 		bool playing;
 		float playStart;
 

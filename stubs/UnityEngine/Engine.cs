@@ -288,6 +288,10 @@ namespace UnityEngine
 		internal static void Awaken(Component c)
 		{
 			c.awakened = true;
+			AudioSource source = c as AudioSource;
+			if (source != null && source.playOnAwake && source.clip != null) {
+				source.Play();
+			}
 			if (c is MonoBehaviour) {
 				Send(c, "Awake", null, false);
 				if (((Behaviour)c).enabled && !c.destroyed && c.gameObject.activeInHierarchy) {
