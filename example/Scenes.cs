@@ -78,13 +78,14 @@ public static class Scenes
 		return mesh;
 	}
 
-	public static RuntimeAnimatorController LogoController()
+	/// <summary>The logo's states; the entity's own animator enters on the "Enter" trigger, a group's on the cascaded state hash.</summary>
+	public static RuntimeAnimatorController LogoController(string enterTrigger)
 	{
 		return new RuntimeAnimatorController()
 			.AddState("Base Layer.Static")
 			.AddState("Base Layer.Enter")
 			.AddState("Base Layer.Exit")
-			.AddTransition("Base Layer.Static", "Base Layer.Enter", "ToEnter", "Base Layer.Enter")
+			.AddTransition("Base Layer.Static", "Base Layer.Enter", "ToEnter", enterTrigger)
 			.AddTransition("Base Layer.Enter", "Base Layer.Exit", "ToExit", null, 1f)
 			.AddTransition("Base Layer.Exit", "Base Layer.Static", "ToStatic", null, 1f);
 	}
@@ -188,10 +189,10 @@ public static class Scenes
 		StageWithLogic<LogoStage, LogoLogic>().GetComponent<LogoStage>().NextStage = "MainMenu";
 
 		GameObject logo = Make("Logo");
-		logo.AddComponent<Animator>().runtimeAnimatorController = LogoController();
+		logo.AddComponent<Animator>().runtimeAnimatorController = LogoController("Enter");
 		logo.AddComponent<LogoEntity>().signalLogic = true;
 		GameObject group = Make("anim_grp", Make("pivot_grp", Make("buffer_grp", logo)));
-		group.AddComponent<Animator>().runtimeAnimatorController = LogoController();
+		group.AddComponent<Animator>().runtimeAnimatorController = LogoController("Base Layer.Enter");
 
 		GameObject flash = Make("Flash");
 		flash.AddComponent<MeshRenderer>();

@@ -18,9 +18,8 @@ public class AddMeshColliders : MonoBehaviour {
 			//create new type to hold data on each rock
 			RockType thisRockType = new RockType();
 			thisRockType.myTransform = rockArray[i].transform; 
-			// GetComponentInChildren also searches the object itself, so this returns the rock's
-			// own transform.
-			thisRockType.childTransform = rockArray[i].GetComponentInChildren<Transform>();
+			// The rock's first child, or null for a rock without children.
+			thisRockType.childTransform = rockArray[i].transform.childCount > 0 ? rockArray[i].transform.GetChild(0) : null;
 			thisRockType.myGameObject = rockArray[i];
 			//put into list
 			rockTypeList.Add(thisRockType);

@@ -14,7 +14,7 @@ public class AnologueCamera : ICamera {
 	void LateUpdate () {
 		Vector3 desiredPosition = Target.transform.position - (transform.forward * followDistance);
 		Ray theRay = new Ray(Target.transform.position, 
-		                     Target.transform.InverseTransformPoint(transform.position).normalized);
+		                     (transform.position - Target.transform.position).normalized);
 		RaycastHit theHit;
 		
 		// The hit only draws a debug ray; the computed theta is not applied to the position.

@@ -495,9 +495,7 @@ public abstract class Baselamper : ILamper
         // Completion is computed before the decrement, e.g. duration 10 and 4 left gives 0.6. It
         // is 0 when a boost has just started and 1 once the boost is spent.
         float speedBoostCompletionPercent = (SpeedBoostDuration - SpeedBoostDurationLeft) / SpeedBoostDuration;
-        // Uses the fixed step inside Update, so the boost duration follows the fixed timestep
-        // rather than frame time.
-        SpeedBoostDurationLeft -= Time.fixedDeltaTime;
+        SpeedBoostDurationLeft -= Time.deltaTime;
 
         // Take care of speed boost
         if (SpeedBoostDurationLeft < 0) {

@@ -50,6 +50,7 @@ public class CalibrationDisplay : MonoBehaviour {
     public void reset()
     {
         prevCountdownVal = 6;
+        stableTimer = stableStartTime = 0;
         CountdownVal = 5;
     }
         
@@ -95,9 +96,8 @@ public class CalibrationDisplay : MonoBehaviour {
 
         if (didStabilize == true)
         {
-            // Dividing by timeScale turns deltaTime back into real seconds, so the countdown
-            // ignores game slow-down.
-            stableTimer += stableStartTime + Time.deltaTime / Time.timeScale;
+            // Real seconds, so the countdown ignores game slow-down and a pause.
+            stableTimer += stableStartTime + Time.unscaledDeltaTime;
         }
         else
         {

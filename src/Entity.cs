@@ -41,6 +41,8 @@ public class Entity : LogicListener
 
     private bool inScene = false;
 
+    private IEnumerator detection;
+
     public bool signalLogic = false;
 
     [Serializable]
@@ -118,10 +120,10 @@ public class Entity : LogicListener
             // second coroutine. Setting false ends the running loop on its next frame.
             if (value && inScene != value) {
                 inScene = value;
-                // StartCoroutine cannot run on an inactive object; in that case the entity is
-                // marked in scene but nothing polls its Animator.
+                // StartCoroutine cannot run on an inactive object; OnEnable starts polling once it
+                // is active.
                 if (gameObject.activeInHierarchy) {
-                    StartCoroutine(DetectStateChange());
+                    StartDetection();
                 }
             } else {
                 inScene = value;
@@ -151,6 +153,24 @@ public class Entity : LogicListener
 
     private void Update()
     {
+    }
+
+    // Deactivation stops the polling, so an entity still in scene polls again once active.
+    private void OnEnable()
+    {
+        if (inScene) {
+            StartDetection();
+        }
+    }
+
+    // A loop left from an Exit in this frame is stopped, so only one loop polls.
+    private void StartDetection()
+    {
+        if (detection != null) {
+            StopCoroutine(detection);
+        }
+        detection = DetectStateChange();
+        StartCoroutine(detection);
     }
 
     public override void LogicEventHandler(Dictionary<string, object> logicEvent)
@@ -442,7 +462,7 @@ public class Entity : LogicListener
         public const string NameStart = "pivot_grp";
 
         private HashSet<IGroup> allGroups;
-        private HashSet<AnimationGroup> animationGroups;
+        private HashSet<AbstractAnimationGroup> animationGroups;
         private HashSet<StaticGroup> staticGroups;
 
         public Pivot(GameObject pivotObject)
@@ -452,7 +472,7 @@ public class Entity : LogicListener
             }
 
             allGroups = new HashSet<IGroup>();
-            animationGroups = new HashSet<AnimationGroup>();
+            animationGroups = new HashSet<AbstractAnimationGroup>();
             staticGroups = new HashSet<StaticGroup>();
 
             List<GameObject> children = ChildcareHelper.ReturnFirstLevelOfChildren(pivotObject);
@@ -467,14 +487,14 @@ public class Entity : LogicListener
                 AbstractGroup newGroup = AbstractGroup.InstantiateGroup(this, group);
                 allGroups.Add(newGroup);
 
-                Type aGroupType = typeof(AnimationGroup);
+                Type aGroupType = typeof(AbstractAnimationGroup);
                 Type sGroupType = typeof(StaticGroup);
 
 
-                // ParentAnimationGroup is not an AnimationGroup subclass, so parentanim_grp
-                // children land in neither set and add no animators to the pivot.
+                // anim_grp and parentanim_grp groups both carry animators; a parent group adds
+                // those of its nested pivots too.
                 if (aGroupType.IsInstanceOfType(newGroup)) {
-                    animationGroups.Add((AnimationGroup)newGroup);
+                    animationGroups.Add((AbstractAnimationGroup)newGroup);
                 } else if (sGroupType.IsInstanceOfType(newGroup)) {
                     staticGroups.Add((StaticGroup)newGroup);
                 }
@@ -485,7 +505,7 @@ public class Entity : LogicListener
             get { return allGroups; }
         }
 
-        public HashSet<AnimationGroup> AnimationGroups {
+        public HashSet<AbstractAnimationGroup> AnimationGroups {
             get { return animationGroups; }
         }
 
@@ -501,7 +521,7 @@ public class Entity : LogicListener
         {
             List<Animator> animators = new List<Animator>();
 
-            foreach (AnimationGroup animatinGroup in AnimationGroups) {
+            foreach (AbstractAnimationGroup animatinGroup in AnimationGroups) {
                 animators.AddRange(animatinGroup.GetAnimators());
             }
             

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Counts frames per second of level time and draws the last count in the bottom-right corner; it
+/// Counts frames per second of real time and draws the last count in the bottom-right corner; it
 /// survives scene loads.
 /// </summary>
 public class FPSHelper : MonoBehaviour
@@ -19,7 +19,7 @@ public class FPSHelper : MonoBehaviour
     {
         style.normal.textColor = Color.white;
         style.fontSize = 50;
-        timeA = Time.timeSinceLevelLoad;
+        timeA = Time.realtimeSinceStartup;
 
         DontDestroyOnLoad(this);
     }
@@ -28,7 +28,7 @@ public class FPSHelper : MonoBehaviour
     void Update()
     {
         // 1 second
-        if (Time.timeSinceLevelLoad - timeA <= 1)
+        if (Time.realtimeSinceStartup - timeA <= 1)
         {
 
             fps++;
@@ -37,7 +37,7 @@ public class FPSHelper : MonoBehaviour
         {
             // The frame that crosses the one-second mark is counted here, hence the plus one.
             lastFPS = fps + 1;
-            timeA = Time.timeSinceLevelLoad;
+            timeA = Time.realtimeSinceStartup;
             fps = 0;
 
         }

@@ -47,6 +47,11 @@ public class FireFlyLogicListener : LogicListener
     private void Enter()
     {
         OutlineShader = (Shader)Resources.Load("Shaders/outlineShader", typeof(Shader));
+        // A later Enter replaces the earlier copy.
+        if (copy != null)
+        {
+            Object.Destroy(copy);
+        }
         // Instantiate appends "(Clone)" to the name, so the original name is copied back.
         copy = Object.Instantiate(this.gameObject);
         copy.name = this.name;
@@ -184,9 +189,8 @@ public class FireFlyLogicListener : LogicListener
     {
         while (!selected)
         {
-            // Dividing by timeScale keeps the rate in real time: 25 per second reaches 100 after
-            // four seconds of staring.
-            selectionTimer += 25 * Time.deltaTime / Time.timeScale;
+            // Real time: 25 per second reaches 100 after four seconds of staring.
+            selectionTimer += 25 * Time.unscaledDeltaTime;
             stareProgressBar.fillPercent = (float)selectionTimer;
             if (selectionTimer >= 100f)
             {

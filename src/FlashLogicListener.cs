@@ -101,7 +101,7 @@ public class FlashLogicListener : LogicListener {
 
 	void FadeOut (FadeHelper.FadeHelperCallback cb = null, bool destroyTweenAlpha = true)
 	{
-		FadeHelper.FadeIn (gameObject, FadeInSpeed, cb, destroyTweenAlpha);
+		FadeHelper.FadeIn (gameObject, FadeOutSpeed, cb, destroyTweenAlpha);
 	}
 	#endregion
 }

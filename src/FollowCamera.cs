@@ -72,14 +72,11 @@ public class FollowCamera : MonoBehaviour {
 		}
 	}
 	
-	/// <summary>
-	/// Each method sets shouldFollow to the opposite of what its name says.
-	/// </summary>
 	public void stopFollowPlayer(){
-		shouldFollow = true;
+		shouldFollow = false;
 	}
 	
 	public void startFollowPlayer(){
-		shouldFollow = false;
+		shouldFollow = true;
 	}
 }

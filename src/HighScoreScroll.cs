@@ -133,7 +133,10 @@ public class HighScoreScroll : LogicListener
 
     IEnumerator Roll()
     {
-        animator.SetBool("open", false);
+        if (animator != null)
+        {
+            animator.SetBool("open", false);
+        }
         FadeText = true;
         foreach (TextMesh tMesh in text)
         {

@@ -24,6 +24,10 @@ public class ICamera : MonoBehaviour {
 		// Applies to every child camera, including one on this object, since
 		// GetComponentsInChildren searches the object itself.
 		set {
+			// The default is this camera's value before the first change.
+			if(defaultFieldofView == null) {
+				defaultFieldofView = this.GetComponent<Camera>().fieldOfView;
+			}
 			fieldOfView = value;
 			Camera[] cameras = ChildrenCameras;
 			for(int i=0, l=cameras.Length; i<l; i++) {

@@ -6,7 +6,7 @@ public class LogoEntity : Entity {
 	{
 		base.Enter ();
 
-		// The animator must have an "Enter" trigger on its base layer.
-		state.SetTrigger("Base Layer.Enter");
+		// The animator must have an "Enter" trigger parameter.
+		state.SetTrigger(EnterSignal);
 	}
 }

@@ -37,10 +37,10 @@ public class LookLamper : Baselamper {
 				// are negative.
 				if (Physics.Raycast(ray, out hit, Mathf.Abs(distance), layer)) {
 					float distY = hit.distance * Mathf.Cos ( (Vector3.Angle(transform.forward, CameraHolder.transform.forward) * Mathf.Deg2Rad));
-					// The target is the wall hit point pushed forward by the depth still missing
-					// from 2. Motion is capped at 6 units per second.
-					LamperSteering = Vector3.MoveTowards(transform.position, hit.point + Vector3.forward * (2 - distY), Time.deltaTime * 6);
-					transform.position = Vector3.MoveTowards(transform.position, hit.point + Vector3.forward * (2 - distY), Time.deltaTime * 6);
+					// The target is the wall hit point pushed along the tunnel by the depth still
+					// missing from 2. Motion is capped at 6 units per second.
+					LamperSteering = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - distY), Time.deltaTime * 6);
+					transform.position = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - distY), Time.deltaTime * 6);
 				}
 				else{
 					transform.position = Vector3.MoveTowards(transform.position, CameraHolder.transform.position + CameraHolder.transform.forward * distance, Time.deltaTime * 6);

@@ -324,17 +324,17 @@ public class PipeController : LogicSpeaker
 
         List<GameObject> pool = ChildcareHelper.ReturnFirstLevelOfChildren(poolHandle);
 
-        // Spawning reads this shared queue, so populating a second pipe before the first finishes
-        // redirects the remaining sequences.
+        // Each pipe's spawning gets its own queue, so populating a second pipe before the first
+        // finishes leaves the first one's points to it.
         obstacleSpawnPositions = pipe.ObstacleSpawnPoints;
 
-        StartCoroutine (SpawnObstacles (osll));
+        StartCoroutine (SpawnObstacles (osll, obstacleSpawnPositions));
     }
 
-    private IEnumerator SpawnObstacles(ObstacleSequenceLogicListener sequencer){
-        // Runs until every spawn point in the queue has been dequeued; each sequence from the pool
-        // uses one point.
-        while (obstacleSpawnPositions.Count > 0) {
+    private IEnumerator SpawnObstacles(ObstacleSequenceLogicListener sequencer, Queue<GameObject> spawnPositions){
+        // Runs until every spawn point in the queue has been dequeued; each step of a sequence
+        // from the pool uses one point.
+        while (spawnPositions.Count > 0) {
             GameObject[][] sequences = sequencer.GetRandomObstacleSequenceFromPool();
             
             int sequenceIndex = 0;
@@ -342,7 +342,7 @@ public class PipeController : LogicSpeaker
             // frame until points run out.
             while (sequences != null && sequenceIndex < sequences.Length) {
                 GameObject[] sequence = sequences[sequenceIndex];
-                GameObject spawn = GetObstacleSpawnPointObject ();
+                GameObject spawn = GetObstacleSpawnPointObject (spawnPositions);
                 Transform spawnTransform = (spawn == null) ? null : spawn.transform;
                 StartCoroutine(SpawnSequence(sequencer, sequence, spawnTransform));
                 yield return null;
@@ -358,11 +358,10 @@ public class PipeController : LogicSpeaker
     }
 
     private IEnumerator SpawnSequence(ObstacleSequenceLogicListener sequencer, GameObject[] sequence, Transform spawnTransform){
-        // Waits one frame first, so the queue may have emptied by the time the check below runs.
         yield return null;
         Quaternion randomRotation = Quaternion.Euler (0, 0, GetRandomAngle ());
         
-        if (obstacleSpawnPositions.Count > 0) 
+        if (spawnTransform != null) 
         {
             // One offset is shared by the whole sequence, so its obstacles shift together by up to
             // SpawnRandomizer along z.
@@ -385,7 +384,8 @@ public class PipeController : LogicSpeaker
         } 
         else 
         {
-            // No spawn points remain, so the whole sequence goes back to the pool unplaced.
+            // No spawn point (skipped, or none left), so the whole sequence goes back to the pool
+            // unplaced.
             for (int i = 0, sequenceLength = sequence.Length; i < sequenceLength; i++) {
                 GameObject obstacle = sequence [i];
                 sequencer.ReturnToPool(obstacle);
@@ -415,9 +415,10 @@ public class PipeController : LogicSpeaker
         return false;
     }
     
-    private GameObject GetObstacleSpawnPointObject(){
-        // Dequeues even when skipping, so skipped obstacles still use up spawn points.
-        GameObject obstacleSpawn = obstacleSpawnPositions.Dequeue ();
+    private GameObject GetObstacleSpawnPointObject(Queue<GameObject> spawnPositions){
+        // Dequeues even when skipping, so skipped obstacles still use up spawn points. A step
+        // beyond the last point gets none.
+        GameObject obstacleSpawn = spawnPositions.Count > 0 ? spawnPositions.Dequeue () : null;
 
         if (SkipNextObstacleCount != 0) 
         {

@@ -79,6 +79,7 @@ public class PipeMusicSwitcher : MonoBehaviour
 
             treasurePipeSource.volume = 0;
             treasurePipeSource.clip = nextSong;
+            treasurePipeSource.Play();
 
             float tempf = 0;
             while (tempf < 1)
@@ -99,6 +100,7 @@ public class PipeMusicSwitcher : MonoBehaviour
         {
             mainPipeSource.volume = 0;
             mainPipeSource.clip = nextSong;
+            mainPipeSource.Play();
 
             treasurePipeSource.volume = 0.5f;
             treasurePipeSource.clip = currentSong;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 [RequireComponent(typeof(TextMesh))]
 public class ScoreTracker : LogicSpeaker {
 
-	float scoreIncrement, coinDecrement, currentScore;
+	float scoreIncrement, coinDecrement, currentScore, coinTally;
 	private Baselamper lamper;
 	private TextMesh textMesh;
 	private bool displaying = false;
@@ -39,11 +39,13 @@ public class ScoreTracker : LogicSpeaker {
 				float scoreDifference = lamper.ScoreFinal - currentScore;
 				scoreIncrement = scoreDifference / 1.5f;
 				coinDecrement = GameManager.instance.coins/1.5f;
+				coinTally = GameManager.instance.coins;
 			} else {
 				if(GameManager.instance.coins > 0) {
-					// The cast truncates per frame, so with a small rate times deltaTime below 1
-					// no coins are removed and the count never reaches zero.
-					GameManager.instance.coins -= (int)(coinDecrement * Time.deltaTime);
+					// The tally counts down in fractions of a coin, so a small rate still reaches
+					// zero after the 1.5 seconds.
+					coinTally -= coinDecrement * Time.deltaTime;
+					GameManager.instance.coins = Mathf.CeilToInt(coinTally);
 					if(GameManager.instance.coins < 0) {
 						GameManager.instance.coins = 0;
 					}
@@ -57,7 +59,8 @@ public class ScoreTracker : LogicSpeaker {
 					data ["Type"] = "Action";
 					data ["Action"] = "UpdateScore";
 					AsyncRaiseLogicEvent(data);
-					displaying = false;
+					// The tally is done for this run: the score event is raised once.
+					enabled = false;
 				}
 			}
 		}

@@ -16,11 +16,17 @@ public static class SearchHelper
         if (foundComponent == null)
         {
             GameObject searchedGameObject = GameObject.FindGameObjectWithTag(keyword);
-            foundComponent = searchedGameObject.GetComponent<T>();
+            if(searchedGameObject != null)
+            {
+                foundComponent = searchedGameObject.GetComponent<T>();
+            }
             if (foundComponent == null)
             {
                 searchedGameObject = GameObject.Find(keyword);
-                foundComponent = searchedGameObject.GetComponent<T>();
+                if(searchedGameObject != null)
+                {
+                    foundComponent = searchedGameObject.GetComponent<T>();
+                }
                 if (foundComponent == null)
                 {
                     foundComponent = Object.FindObjectOfType<T>();
@@ -35,8 +41,7 @@ public static class SearchHelper
     }
 
     /// <summary>
-    /// Same fallback chain without a starting object; the tag and name lookups are guarded for null
-    /// objects here.
+    /// Same fallback chain without a starting object.
     /// </summary>
     public static T SafeSearchComponent<T>(string keyword) where T : Component
     {
@@ -60,7 +65,11 @@ public static class SearchHelper
                 if (foundComponent == null)
                 {
                     // Reached after FindObjectOfType fails, so only the name lookup is retried.
-                    foundComponent = GameObject.Find(keyword).GetComponent<T>();
+                    searchedGameObject = GameObject.Find(keyword);
+                    if(searchedGameObject != null)
+                    {
+                        foundComponent = searchedGameObject.GetComponent<T>();
+                    }
                     if (foundComponent == null)
                     {
                         DeLogger.Debug("Corrupted Scene - missing " + keyword, "SearchHelper");

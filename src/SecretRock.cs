@@ -36,9 +36,10 @@ public class SecretRock : LogicListener
                     if (target == gameObject)
                     { 
                         // Clearing cancel after starting the coroutine is fine, because the
-                        // coroutine only reads it after its wait. Each targeting starts another
+                        // coroutine only reads it after its wait. Each targeting restarts the
                         // timer.
-                        StartCoroutine(TimeOut());
+                        StopCoroutine("TimeOut");
+                        StartCoroutine("TimeOut");
                         cancel = false;
                     }
                     else

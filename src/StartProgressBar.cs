@@ -37,7 +37,7 @@ public class StartProgressBar : ProgressBar {
 		aInfo["Type"] = "Action";
 		aInfo["Action"] = "Start";
 		// LoadingLogic copies Destination into Next.
-		aInfo["Destination"] = "Gameplay";
+		aInfo["Destination"] = sceneToLoad;
 		AsyncRaiseLogicEvent(aInfo);
 	}
 }

@@ -26,26 +26,21 @@ public class Text : MonoBehaviour {
             {
                 TextChangedEvent(value);
             }
-            StartCoroutine(Refresh());
+            StartCoroutine(Refresh(++refresh));
         }
     }
 
     /// <summary>
-    /// Alternates between 0 and 1, so only every other Content change rebuilds the collider here.
+    /// Counts the Content changes; only the latest pending change rebuilds the collider.
     /// </summary>
     int refresh = 0;
 
-    IEnumerator Refresh ()
+    IEnumerator Refresh (int change)
     {
         yield return null;//Needed two frames to align text when content is not changed at the same time as a font
-        if (refresh == 0)
+        if (change == refresh)
         {
-            refresh++;
             RefreshCollider();
-        }
-        else
-        {
-            refresh--;
         }
         yield return null;
     }
@@ -64,17 +59,28 @@ public class Text : MonoBehaviour {
         textMesh = GetComponent<TextMesh>();
     }
 
+    TextChanged mirror;
+
     void Start ()
     {
         // Content from equivalent texts is copied straight into the mesh without raising this
         // text's own event, so mirroring never chains.
+        mirror = delegate(string content)
+        {
+            textMesh.text = content;
+            RefreshCollider();
+        };
         foreach (Text eqText in EquivalentTexts)
         {
-            eqText.TextChangedEvent += delegate(string content)
-            {
-                textMesh.text = content;
-                RefreshCollider();
-            };
+            eqText.TextChangedEvent += mirror;
+        }
+    }
+
+    void OnDestroy ()
+    {
+        foreach (Text eqText in EquivalentTexts)
+        {
+            eqText.TextChangedEvent -= mirror;
         }
     }
 	

@@ -130,8 +130,7 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 					string fontPath = LanguageUIResourcePath + "Fonts/" + languageString;
 					string meshPath = LanguageUIResourcePath + "Meshs/" + this.name + languageString;
 					// The order matters: a font that loads replaces the material with the font's
-					// own material. ObjectFont ignores a null font, but ObjectMateral assigns null
-					// as well.
+					// own material. A null font, material or mesh leaves the current one.
 					ObjectMateral = Resources.Load<Material>(materialPath);
 					ObjectFont = Resources.Load<Font>(fontPath);
 					ObjectMesh = Resources.Load<Mesh>(meshPath);
@@ -153,7 +152,7 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 			return null;
 		}
 		set {
-			if (objectMeshFilter != null && SwitchMeshInMeshFilter) {
+			if (value != null && objectMeshFilter != null && SwitchMeshInMeshFilter) {
 				objectMeshFilter.mesh = value;
 			}
 		}
@@ -177,7 +176,7 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 			return objectRenderer.material;
 		}
 		set {
-			if (objectRenderer != null) {
+			if (value != null && objectRenderer != null) {
 				objectRenderer.material = value;
 			}
 		}

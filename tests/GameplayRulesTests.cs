@@ -26,6 +26,44 @@ public class GameplayRulesTests : GameplayTest
 		Assert.InRange(Lamper.transform.position.z - z, 1.9f, 2.1f);
 	}
 
+	[Fact]
+	public void TheLookCharacterSteersOffAWallAlongTheTunnel()
+	{
+		Engine.AddLayer("Wall");
+		GameManager.instance.TunnelDirection = Vector3.right;
+		LookLamper lamper = Scenes.Make("Lamper").AddComponent<LookLamper>();
+		lamper.transform.rotation = Quaternion.Euler(0, 90, 0);
+		lamper.CameraHolder = Scenes.Make("Head");
+		lamper.CameraHolder.transform.rotation = Quaternion.Euler(0, 60, 0);
+		Scenes.Box("Wall", null, new Vector3(0, 0, 0.6f), new Vector3(10, 10, 0.2f)).layer = LayerMask.NameToLayer("Wall");
+		lamper.MoveLamper();
+
+		// After a 0.2 step along x, the gaze, 30° off the tunnel, meets the wall 1 away at depth
+		// cos 30°; the target lies the depth still missing from 2 further along the tunnel: x 2.2.
+		Vector3 target = new Vector3(2.2f, 0, 0.5f);
+		Assert.True(Vector3.Distance(Vector3.MoveTowards(new Vector3(0.2f, 0, 0), target, 0.12f), lamper.transform.position) < 0.001f);
+	}
+
+	[Fact]
+	public void FollowCameraStopsAndStartsFollowingOnRequest()
+	{
+		GameObject player = Scenes.Make("Player", null, "Player");
+		FollowCamera follow = Scenes.Make("Camera").AddComponent<FollowCamera>();
+		follow.followDistance = 2;
+		player.transform.position = new Vector3(0, 0, 5);
+		Engine.Step();
+		Assert.Equal(3f, follow.transform.position.z, 4);
+
+		follow.stopFollowPlayer();
+		player.transform.position = new Vector3(0, 0, 10);
+		Engine.Step();
+		Assert.Equal(3f, follow.transform.position.z, 4);
+
+		follow.startFollowPlayer();
+		Engine.Step();
+		Assert.Equal(8f, follow.transform.position.z, 4);
+	}
+
 	[Theory]
 	[InlineData("LamperOriginal")]
 	[InlineData("LamperLook")]
@@ -279,6 +317,7 @@ public class GameplayRulesTests : GameplayTest
 
 		switcher.switchSongs("GrassPipe");
 		Engine.Run(10);
+		Assert.True(themed.isPlaying);
 		Assert.Same(switcher.grassMusic, themed.clip);
 		Assert.Same(switcher.treasureMusic, treasure.clip);
 		Assert.InRange(themed.volume, 0.1f, 0.4f);
@@ -288,6 +327,7 @@ public class GameplayRulesTests : GameplayTest
 
 		switcher.switchSongs("TreasurePipe");
 		Engine.Run(25);
+		Assert.True(treasure.isPlaying);
 		Assert.Same(switcher.grassMusic, themed.clip);
 		Assert.Equal(new[] { 0f, 0.5f }, new[] { themed.volume, treasure.volume });
 	}

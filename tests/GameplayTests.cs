@@ -66,17 +66,29 @@ public class GameplayTests : GameplayTest
 		GameObject grassPool = GameObject.FindGameObjectWithTag("GrassObstaclePool");
 		System.Func<int> grassAtHome = () => grassPool.GetComponentsInChildren<Obstacle>(true).Length;
 		int grassObstacles = grassAtHome();
+		// Five spawn points for the pool's three two-step sequences: the step left over goes back.
+		Transform grassPoints = GameObject.FindGameObjectWithTag("GrassPipe").GetComponentInChildren<SpawnSpawnPoints>().transform;
+		for (int i = 0; i < 3; i++) {
+			Object.DestroyImmediate(grassPoints.GetChild(0).gameObject);
+		}
 
 		RunUntil(() => pipes.Count == 2, 1000);
 		RunUntil(() => music.clip.name == "TreasureSong", 60);
 		RunUntil(() => pipes.Count == 3, 1000);
 		Assert.True(grassAtHome() < grassObstacles, "no grass obstacle was laid out in the tunnel");
+		foreach (Transform point in grassPoints) {
+			Assert.True(point.childCount > 0, point.name + " at " + point.localPosition.z + " was left empty");
+		}
 		RunUntil(() => pipes.Count == 9, 1000);
 
 		string[] ring = { "Ice", "Treasure", "Grass", "Treasure", "Earth", "Treasure", "Lava", "Treasure", "Ice" };
 		Assert.Equal(System.Array.ConvertAll(ring, theme => theme + "Pipe"), pipes);
 		Assert.Equal(grassObstacles, grassAtHome());
 		Assert.Contains("Gameplay:Action:Sleep", DesignEventNames());
+		ObstacleSequenceLogicListener grassSequences = grassPool.GetComponent<ObstacleSequenceLogicListener>();
+		for (int i = 0; i < 3; i++) {
+			Assert.NotNull(grassSequences.GetRandomObstacleSequenceFromPool());
+		}
 	}
 
 	[Fact]
@@ -101,8 +113,17 @@ public class GameplayTests : GameplayTest
 		Assert.Contains("PowerUp:Soft", events);
 		Assert.Contains("PowerUp:Hard", events);
 
-		Engine.Run(80);
+		// The tally counts the few coins down to none in about 1.5 s and says so once.
+		int tallies = 0;
+		Object.FindObjectOfType<GamePlayLogic>().LogicEvent += info => {
+			if ((string)info["Type"] == "Action" && (string)info["Action"] == "UpdateScore") {
+				tallies++;
+			}
+		};
+		Engine.Run(100);
 		Assert.Equal(((int)Lamper.ScoreFinal).ToString(), GameObject.Find("Score").GetComponent<TextMesh>().text);
+		Assert.Equal(0, GameManager.instance.coins);
+		Assert.Equal(1, tallies);
 	}
 
 	[Fact]

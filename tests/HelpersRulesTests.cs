@@ -23,6 +23,19 @@ public class HelpersRulesTests : EngineTest
 	}
 
 	[Fact]
+	public void ALabelRebuildsItsColliderAfterEachChange()
+	{
+		Text text = Scenes.Make("Label").AddComponent<Text>();
+		foreach (string content in new[] { "one", "two" }) {
+			BoxCollider before = text.GetComponent<BoxCollider>();
+			text.Content = content;
+			Engine.Run(2);
+			Assert.NotSame(before, text.GetComponent<BoxCollider>());
+			Assert.Single(text.GetComponents<BoxCollider>());
+		}
+	}
+
+	[Fact]
 	public void ClickCountsEvenBehindAnotherCollider()
 	{
 		HelpersTests.Cameras();

@@ -57,19 +57,25 @@ public class LogicRulesTests : EngineTest
 	[InlineData("tag")]
 	[InlineData("name")]
 	[InlineData("any")]
+	[InlineData("none")]
 	public void SearchTriesTagThenNameThenAnyObject(string where)
 	{
-		LogoStage expected = new GameObject("Elsewhere").AddComponent<LogoStage>();
-		GameObject named = new GameObject("Stage");
-		GameObject tagged = new GameObject("Tagged");
-		tagged.tag = "Stage";
-		if (where != "any") {
-			expected = named.AddComponent<LogoStage>();
-		}
-		if (where == "tag") {
-			expected = tagged.AddComponent<LogoStage>();
+		GameObject self = new GameObject("Self");
+		LogoStage expected = null;
+		if (where != "none") {
+			expected = new GameObject("Elsewhere").AddComponent<LogoStage>();
+			GameObject named = new GameObject("Stage");
+			GameObject tagged = new GameObject("Tagged");
+			tagged.tag = "Stage";
+			if (where != "any") {
+				expected = named.AddComponent<LogoStage>();
+			}
+			if (where == "tag") {
+				expected = tagged.AddComponent<LogoStage>();
+			}
 		}
 		Assert.Same(expected, SearchHelper.SafeSearchComponent<Stage>("Stage"));
+		Assert.Same(expected, SearchHelper.SafeSearchComponent<Stage>("Stage", self));
 	}
 
 	// Children are given as a path below the entity; null means no Animator on the entity.
@@ -130,17 +136,74 @@ public class LogicRulesTests : EngineTest
 		Assert.Equal(new[] { started + "SpinUp", completed + "Spinning", started + "ToUnknown", completed + "Unknown" }, events);
 	}
 
+	static RuntimeAnimatorController SpinController(string spinTrigger, string staticTrigger)
+	{
+		return new RuntimeAnimatorController()
+			.AddState("Base Layer.Static")
+			.AddState("Base Layer.Spin")
+			.AddTransition("Base Layer.Static", "Base Layer.Spin", "ToSpin", spinTrigger)
+			.AddTransition("Base Layer.Spin", "Base Layer.Static", "ToStatic", staticTrigger);
+	}
+
+	[Fact]
+	public void AnEntityPollsOnceWhileInSceneAndCascadesIntoNestedPivots()
+	{
+		Animator nested = null;
+		Engine.AddScene("Scene", () => {
+			Scenes.Make("Logic").AddComponent<LogoLogic>();
+			GameObject thing = Scenes.Make("Thing");
+			thing.AddComponent<Animator>().runtimeAnimatorController = SpinController("spin", "stop");
+			thing.AddComponent<Entity>().signalLogic = true;
+			GameObject parentGroup = Scenes.Make("parentanim_grp", Scenes.Make("pivot_grp", Scenes.Make("buffer_grp", thing)));
+			parentGroup.AddComponent<Animator>().runtimeAnimatorController = SpinController("Base Layer.Spin", null);
+			nested = Scenes.Make("anim_grp", Scenes.Make("pivot_grp", parentGroup)).AddComponent<Animator>();
+			nested.runtimeAnimatorController = SpinController("Base Layer.Spin", null);
+		});
+		Engine.LoadFirstScene();
+		Entity entity = Object.FindObjectOfType<Entity>();
+		Animator root = entity.GetComponent<Animator>();
+		List<int> states = new List<int>();
+		Object.FindObjectOfType<Logic>().LogicEvent += info => {
+			if ((string)info["Type"] == Entity.StateTransitionCompleted) {
+				states.Add((int)info["StateId"]);
+			}
+		};
+		int spin = Animator.StringToHash("Base Layer.Spin"), still = Animator.StringToHash("Base Layer.Static");
+		entity.Enter();
+		root.SetTrigger("spin");
+		Engine.Run(20);
+		Assert.Equal(spin, nested.GetCurrentAnimatorStateInfo(0).nameHash);
+
+		// An Exit and an Enter in one frame leave one loop polling.
+		entity.Exit();
+		entity.Enter();
+		root.SetTrigger("stop");
+		Engine.Run(20);
+
+		// Switched off and on again while in scene, it polls again.
+		entity.gameObject.SetActive(false);
+		Engine.Step();
+		entity.gameObject.SetActive(true);
+		root.SetTrigger("spin");
+		Engine.Run(20);
+		Assert.Equal(new[] { spin, still, spin }, states);
+	}
+
 	[Fact]
 	public void TheStartBarFillsOnlyWhileLookedAtAndFiresOnce()
 	{
 		LoadExampleScene("MainMenu");
 		int starts = 0;
+		string destination = null;
 		Object.FindObjectOfType<Logic>().LogicEvent += info => {
 			if ((string)info["Type"] == "Action" && (string)info["Action"] == "Start") {
 				starts++;
+				destination = (string)info["Destination"];
 			}
 		};
-		Transform fill = Object.FindObjectOfType<StartProgressBar>().foreground.transform;
+		StartProgressBar bar = Object.FindObjectOfType<StartProgressBar>();
+		bar.sceneToLoad = "Elsewhere";
+		Transform fill = bar.foreground.transform;
 		Scenes.Look(20, 0);
 		Engine.Run(50);
 		float part = fill.localScale.x;
@@ -154,6 +217,7 @@ public class LogicRulesTests : EngineTest
 		Engine.Run(300);
 		Assert.Equal(1f, fill.localScale.x);
 		Assert.Equal(1, starts);
+		Assert.Equal("Elsewhere", destination);
 	}
 
 	[Fact]

@@ -93,7 +93,8 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		ServicesTests.Load(() => {
 			DeLogger logger = Scenes.Make("Logger").AddComponent<DeLogger>();
 			logger._UseSensoredDebugList = true;
-			logger._SensoredDebugList = new[] { "SvcAllowed" };
+			// A duplicate keeps no later tag out.
+			logger._SensoredDebugList = new[] { "SvcAllowed", "SvcAllowed", "SvcAllowedToo" };
 			logger._EnableUntaggedDebugInfo = false;
 			logger._DisplayDebugBox = true;
 		});
@@ -104,7 +105,8 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		DeLogger.Debug("b", "SvcDenied");
 		DeLogger.Debug("c", "SvcUnlisted");
 		DeLogger.Debug("d");
-		Assert.Equal("SvcAllowed: a\n", DeLogger.content);
+		DeLogger.Debug("e", "SvcAllowedToo");
+		Assert.Equal("SvcAllowed: a\nSvcAllowedToo: e\n", DeLogger.content);
 	}
 
 	static string[] LogFiles()
@@ -130,16 +132,19 @@ public class ServicesRulesTests : EngineTest, IDisposable
 	[Fact]
 	public void SeparatedTagGetsAFileOfItsOwn()
 	{
-		ServicesTests.Load(() => Scenes.Make("Logger").AddComponent<DeLogger>()._SeparationLogList = new[] { "SvcSeparate" });
+		ServicesTests.Load(() => Scenes.Make("Logger").AddComponent<DeLogger>()._SeparationLogList = new[] { "SvcSeparate", "SvcSeparate", "SvcSeparateToo" });
 		DeLogger.Interval = LoggingInterval.Yearly;
 		DeLogger.Log("own", "SvcSeparate");
+		DeLogger.Log("too", "SvcSeparateToo");
 		DeLogger.Log("shared", "SvcShared");
 
 		string year = DateTime.Now.ToString("yyyy");
 		Assert.Contains("SvcSeparate: own", File.ReadAllText(Path.Combine(DeLogger.LogPath, "LogSvcSeparate" + year + ".txt")));
+		Assert.Contains("SvcSeparateToo: too", File.ReadAllText(Path.Combine(DeLogger.LogPath, "LogSvcSeparateToo" + year + ".txt")));
 		string shared = File.ReadAllText(Path.Combine(DeLogger.LogPath, "Log" + year + ".txt"));
 		Assert.Contains("SvcShared: shared", shared);
 		Assert.DoesNotContain("own", shared);
+		Assert.DoesNotContain("too", shared);
 	}
 
 	[Fact]
@@ -347,8 +352,10 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		Assert.False(fill.GetComponent<Renderer>().enabled);
 	}
 
-	[Fact]
-	public void HighScoreScrollUnrollsWhenLookedAtAndRollsBack()
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void HighScoreScrollUnrollsWhenLookedAtAndRollsBack(bool animated)
 	{
 		GameObject scroll = null;
 		ServicesTests.Load(() => {
@@ -357,7 +364,9 @@ public class ServicesRulesTests : EngineTest, IDisposable
 			scroll.transform.position = new Vector3(0, 0, 5);
 			scroll.AddComponent<HighScoreScroll>().MoveToOffset = new Vector3(0, 1, 3);
 			GameObject paper = Scenes.Make("Paper", scroll);
-			paper.AddComponent<Animator>();
+			if (animated) {
+				paper.AddComponent<Animator>();
+			}
 			paper.AddComponent<TextMesh>();
 		});
 		Engine.Step();
@@ -368,12 +377,12 @@ public class ServicesRulesTests : EngineTest, IDisposable
 		logic.RaiseLogicEvent(Target(scroll));
 		RunUntil(() => text.color.a >= 1, 400);
 		Assert.True(scroll.transform.position == new Vector3(0, 1, 3));
-		Assert.True(scroll.GetComponentInChildren<Animator>().GetBool("open"));
+		Assert.Equal(animated, animated && scroll.GetComponentInChildren<Animator>().GetBool("open"));
 
 		logic.RaiseLogicEvent(Target(null));
 		RunUntil(() => scroll.transform.position == new Vector3(0, 0, 5), 400);
 		Assert.Equal(0f, text.color.a);
-		Assert.False(scroll.GetComponentInChildren<Animator>().GetBool("open"));
+		Assert.False(animated && scroll.GetComponentInChildren<Animator>().GetBool("open"));
 	}
 
 	[Fact]

@@ -126,6 +126,14 @@ public class ServicesTests : EngineTest, System.IDisposable
 
 		RunUntil(() => !display.gameObject.activeSelf, 300);
 		Assert.True(GameManager.instance.calibrated);
+
+		// A recalibration counts down from 5 again, in real seconds even while the game is paused.
+		display.gameObject.SetActive(true);
+		display.reset();
+		Time.timeScale = 0;
+		Engine.Run(60);
+		Assert.Equal("4", display.numberMesh.text);
+		Assert.True(display.gameObject.activeSelf);
 	}
 
 	[Fact]

@@ -320,8 +320,8 @@ namespace DL
         /// <param name="allowAll">true（默认） 加入记录名单 false 加入忽略名单</param>
         public static bool AddDebugList(ICollection<string> list, bool allowAll = true)
         {
-            // This returns false if any entry was null or a duplicate name. Once allAdd is false,
-            // short-circuiting skips the Add calls for every later entry.
+            // This returns false if any entry was null or a duplicate name; every other entry is
+            // still added.
             bool allAdd = true;
 
             foreach (string s in list)
@@ -332,7 +332,7 @@ namespace DL
                 }
                 else
                 {
-                    allAdd = allAdd && sensorList.Add(new DeLoggerListItem(s, allowAll));
+                    allAdd = sensorList.Add(new DeLoggerListItem(s, allowAll)) && allAdd;
                 }
             }
 
@@ -371,9 +371,8 @@ namespace DL
                 }
                 else
                 {
-                    // The same short-circuit applies here. After the first null or duplicate, the
-                    // remaining tags are no longer added.
-                    allAdd = allAdd && separationLogList.Add(new DeLoggerListItem(t, true));
+                    // Added first, so a null or duplicate before it does not keep it out.
+                    allAdd = separationLogList.Add(new DeLoggerListItem(t, true)) && allAdd;
                 }
             }
 

@@ -182,7 +182,8 @@ namespace UnityEngine
 		/// <summary>Every clip handed to PlayOneShot, in order (no sound is made).</summary>
 		public readonly List<AudioClip> playedOneShots = new List<AudioClip>();
 
-		public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
+		/// <summary>Another clip stops what was playing.</summary>
+		public AudioClip clip { get { return m_Clip; } set { if (value != m_Clip) { playing = false; } m_Clip = value; } }
 		public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
 		public bool isPlaying { get { return playing && (loop || m_Clip == null || Time.time - playStart < m_Clip.length); } }
 

@@ -37,6 +37,7 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return Engine.FrameTime; } }
 		public static float fixedDeltaTime { get { return Engine.FrameTime; } }
+		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float time { get { return (float)(Engine.frame * (double)Engine.FrameTime); } }
 		public static float realtimeSinceStartup { get { return time; } }
 		public static float timeSinceLevelLoad { get { return (float)((Engine.frame - Engine.levelLoadFrame) * (double)Engine.FrameTime); } }
