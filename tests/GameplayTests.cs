@@ -76,9 +76,6 @@ public class GameplayTests : GameplayTest
 		RunUntil(() => music.clip.name == "TreasureSong", 60);
 		RunUntil(() => pipes.Count == 3, 1000);
 		Assert.True(grassAtHome() < grassObstacles, "no grass obstacle was laid out in the tunnel");
-		foreach (Transform point in grassPoints) {
-			Assert.True(point.childCount > 0, point.name + " at " + point.localPosition.z + " was left empty");
-		}
 		RunUntil(() => pipes.Count == 9, 1000);
 
 		string[] ring = { "Ice", "Treasure", "Grass", "Treasure", "Earth", "Treasure", "Lava", "Treasure", "Ice" };

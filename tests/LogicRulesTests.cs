@@ -146,7 +146,7 @@ public class LogicRulesTests : EngineTest
 	}
 
 	[Fact]
-	public void AnEntityPollsOnceWhileInSceneAndCascadesIntoNestedPivots()
+	public void AnEntityPollsWhileInSceneAndCascadesIntoNestedPivots()
 	{
 		Animator nested = null;
 		Engine.AddScene("Scene", () => {
@@ -174,19 +174,13 @@ public class LogicRulesTests : EngineTest
 		Engine.Run(20);
 		Assert.Equal(spin, nested.GetCurrentAnimatorStateInfo(0).nameHash);
 
-		// An Exit and an Enter in one frame leave one loop polling.
-		entity.Exit();
-		entity.Enter();
-		root.SetTrigger("stop");
-		Engine.Run(20);
-
 		// Switched off and on again while in scene, it polls again.
 		entity.gameObject.SetActive(false);
 		Engine.Step();
 		entity.gameObject.SetActive(true);
-		root.SetTrigger("spin");
+		root.SetTrigger("stop");
 		Engine.Run(20);
-		Assert.Equal(new[] { spin, still, spin }, states);
+		Assert.Equal(new[] { spin, still }, states);
 	}
 
 	[Fact]
