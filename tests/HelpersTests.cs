@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 18 (menu item spawner), 19 (inventory UI examples) and 20 (object helpers).</summary>
+/// <summary>The menu item spawner, the inventory UI examples and the object helpers.</summary>
 public class HelpersTests : EngineTest
 {
 	/// <summary>Three cameras at z -10 facing +z; with a square 200 px screen and a 90° view, world (x, y, 0) is at screen (100 + 10x, 100 + 10y).</summary>

@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1, 2, 3, 4 and 8, each run from its start through the example's scenes.</summary>
+/// <summary>Stage flow, logo, character choice, starting a run and the death screen, each run from its start through the example's scenes.</summary>
 public class StageFlowTests : EngineTest
 {
-	// Job 1: the game initiates the first scene's stage, loads the scene its termination names
+	// The game initiates the first scene's stage, loads the scene its termination names
 	// under "Next" and initiates the stage found there.
 	[Fact]
 	public void TheGameLoadsTheNextSceneAndInitiatesItsStage()
@@ -23,7 +23,7 @@ public class StageFlowTests : EngineTest
 		Assert.True(events.IndexOf("Logo:Action:Start") < events.IndexOf("MainMenu:Action:Enter"));
 	}
 
-	// Job 2: Enter → the entity's animator runs Enter, Exit, ToStatic, reported as logic events and
+	// Enter → the entity's animator runs Enter, Exit, ToStatic, reported as logic events and
 	// cascaded to anim_grp; the flash fades and says "Ready"; the logic starts; the stage ends.
 	[Fact]
 	public void TheLogoEntersAnimatesFadesAndStarts()
@@ -51,7 +51,7 @@ public class StageFlowTests : EngineTest
 		Assert.Contains(Animator.StringToHash("Base Layer.Enter"), groupStates);
 	}
 
-	// Job 3: the default character stands on the stand; looking at the other character's bar
+	// The default character stands on the stand; looking at the other character's bar
 	// selects it, and the stand and GameManager follow.
 	[Fact]
 	public void LookingAtACharacterPutsItOnTheStand()
@@ -68,7 +68,7 @@ public class StageFlowTests : EngineTest
 		Assert.StartsWith("LamperLook", stand.GetChild(0).name);
 	}
 
-	// Job 4: the start bar ends the menu with the chosen prefabs and the wrapper's rotation; the
+	// The start bar ends the menu with the chosen prefabs and the wrapper's rotation; the
 	// run instantiates the character at z 3 with its camera rig wired.
 	[Fact]
 	public void LookingAtStartBeginsARunWithTheChosenCharacter()
@@ -87,7 +87,7 @@ public class StageFlowTests : EngineTest
 		Assert.Equal(10f, head.transform.parent.eulerAngles.y, 2);
 	}
 
-	// Job 8: death switches the HUD; looking up fills the bar whose choice is "Gameplay", and the
+	// Death switches the HUD; looking up fills the bar whose choice is "Gameplay", and the
 	// load goes through the Loading stage to a new run.
 	[Fact]
 	public void AfterDeathLookingUpGoesThroughLoadingToANewRun()
