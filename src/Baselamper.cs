@@ -204,32 +204,30 @@ public abstract class Baselamper : ILamper
     private IEnumerator hardPowerUpCountDown;
     private IEnumerator softPowerUpCountDown;
 
-    void SetPowerUp(bool target, ref IEnumerator countDown, PowerUp powerUp, out bool result, GameObject particleSystemHolder){
-        result = target;
+    void SetPowerUp(bool active, ref IEnumerator countDown, PowerUp powerUp, out bool result, GameObject particleSystemHolder){
+        result = active;
 
         if (countDown != null) {
             StopCoroutine (countDown);
         }
 
-        if (target) {
+        if (active) {
             countDown = powerUp (particleSystemHolder);
-            Coroutine powerUpCoroutine = StartCoroutine (countDown);
-        } else {
-            countDown = countDown;
+            StartCoroutine (countDown);
         }
 
         particleSystemHolder.SetActive (result);
     }
 
     private IEnumerator CountdownHardPowerUp(GameObject particleSystemHolder){
-        float i = HardPowerUpDuration;
+        float secondsLeft = HardPowerUpDuration;
 
-        while (i > 0) {
+        while (secondsLeft > 0) {
             // Waits first, so the power-up lasts Duration seconds and the read-only time left
             // counts down from Duration to 1, never reaching 0.
             yield return new WaitForSeconds(1);
-            HardPowerUpTimeLeftReadOnly = i;
-            i--;
+            HardPowerUpTimeLeftReadOnly = secondsLeft;
+            secondsLeft--;
         }
 
         hardPowerUp = false;
@@ -237,12 +235,12 @@ public abstract class Baselamper : ILamper
     }
 
     private IEnumerator CountdownSoftPowerUp(GameObject particleSystemHolder){
-        float i = SoftPowerUpDuration;
+        float secondsLeft = SoftPowerUpDuration;
 
-        while (i > 0) {
+        while (secondsLeft > 0) {
             yield return new WaitForSeconds(1);
-            SoftPowerUpTimeLeftReadOnly = i;
-            i--;
+            SoftPowerUpTimeLeftReadOnly = secondsLeft;
+            secondsLeft--;
         }
 
         softPowerUp = false;
@@ -296,10 +294,10 @@ public abstract class Baselamper : ILamper
         
         // The mask includes only the IgnorePhysics layer, so the sweep reports hits from that
         // layer alone.
-        int ignoredLayers = 1 << LayerMask.NameToLayer ("IgnorePhysics");
+        int ignorePhysicsLayerMask = 1 << LayerMask.NameToLayer ("IgnorePhysics");
         // Sweeps the hit sphere along this frame's movement and steering so fast moves don't pass
         // through thin objects.
-        RaycastHit[] hits = Physics.SphereCastAll (position, HitRadius, delta.normalized, distance, ignoredLayers);
+        RaycastHit[] hits = Physics.SphereCastAll (position, HitRadius, delta.normalized, distance, ignorePhysicsLayerMask);
         HandleHit (hits);
     }
 
@@ -315,7 +313,7 @@ public abstract class Baselamper : ILamper
     protected virtual void HandleHitTransform(Transform hitTransform){
         // Short-circuit order: an obstacle hit stops power-up and collectable handling for the
         // same transform.
-        bool collectableSuccess = HandleObstacle(hitTransform) || HandlePowerUp(hitTransform) || HandleCollectable (hitTransform);
+        bool handled = HandleObstacle(hitTransform) || HandlePowerUp(hitTransform) || HandleCollectable (hitTransform);
     }
     
     protected virtual bool HandleCollectable(Transform hitTransform){
@@ -432,10 +430,10 @@ public abstract class Baselamper : ILamper
         // The crushed flag keeps bounty and sound from applying twice when one obstacle is hit by
         // several colliders.
         if (!obstacle.crushed) {
-            Animator[] AnimatorArray = obstacle.GetComponentsInParent<Animator>();
+            Animator[] animators = obstacle.GetComponentsInParent<Animator>();
             
-            for (int i = AnimatorArray.Length, j = 0; j < i; j++) {
-                Animator animator = AnimatorArray[j];
+            for (int length = animators.Length, j = 0; j < length; j++) {
+                Animator animator = animators[j];
                 animator.logWarnings = false;
 
                 if(animator != null){
@@ -446,7 +444,7 @@ public abstract class Baselamper : ILamper
             DeLogger.Debug("Crushed " + obstacle.name);
 
             // Crush sound.
-            GetComponent<AudioSource>().PlayOneShot(obstacle["Crush"]);
+            GetComponent<AudioSource>().PlayOneShot(obstacle[Obstacle.CrushSoundKey]);
 
             bonusBounty += obstacle.Bounty;
             obstacle.crushed = true;

@@ -28,11 +28,11 @@ public class DefaultLamper : Baselamper {
 	/// </summary>
 	public override void MoveLamper ()
 	{
-		Vector3 gravity = GM.TunnelDirection;
+		Vector3 tunnelDirection = GM.TunnelDirection;
 		float deltaTime = Time.deltaTime;
 		
 		//new steering
-		LamperSteering = Vector3.ProjectOnPlane (CameraHolderTransform.forward, gravity);
+		LamperSteering = Vector3.ProjectOnPlane (CameraHolderTransform.forward, tunnelDirection);
 		// Only the sideways part of the gaze drives steering, scaled per frame. For example,
 		// MaxVerticle 3 at 0.02 s gives at most 0.06 units.
 		LamperSteering *= MaxVerticle * deltaTime;
@@ -44,7 +44,7 @@ public class DefaultLamper : Baselamper {
 		// the character gets within that margin of it.
 		bool collisionWithWallSteering = Physics.Raycast(LamperTransform.position, LamperSteering.normalized, out hit, LamperSteering.magnitude + WallAvoidanceDistance, layerSteering);
 		if (collisionWithWallSteering) {
-			Vector3 wallNormal = Vector3.ProjectOnPlane(hit.normal, gravity);
+			Vector3 wallNormal = Vector3.ProjectOnPlane(hit.normal, tunnelDirection);
 			// Snaps back to the margin distance from the hit point, then keeps only the part of
 			// the step that runs along the wall, so the character slides rather than sticks.
 			LamperTransform.position = hit.point + LamperSteering.normalized * -WallAvoidanceDistance;

@@ -11,7 +11,7 @@ public class FlyByAudioPlayer : MonoBehaviour {
 		
 		if (obstacle != null)
 		{	
-			obstacle.PlaySound ( "FlyBy", true );
+			obstacle.PlaySound ( Obstacle.FlyBy, true );
 		}
 	
 	}

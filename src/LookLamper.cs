@@ -31,16 +31,16 @@ public class LookLamper : Baselamper {
 				float distance = 2 / Mathf.Cos ((Vector3.Angle(transform.forward, CameraHolder.transform.forward) * Mathf.Deg2Rad));
 				ray = new Ray (CameraHolder.transform.position, CameraHolder.transform.forward);
 				
-				int layer = (1 << LayerMask.NameToLayer("Wall"));
+				int wallMask = (1 << LayerMask.NameToLayer("Wall"));
 				
 				// Abs covers angles above 90 degrees, where the cosine and therefore the distance
 				// are negative.
-				if (Physics.Raycast(ray, out hit, Mathf.Abs(distance), layer)) {
-					float distY = hit.distance * Mathf.Cos ( (Vector3.Angle(transform.forward, CameraHolder.transform.forward) * Mathf.Deg2Rad));
+				if (Physics.Raycast(ray, out hit, Mathf.Abs(distance), wallMask)) {
+					float hitDepth = hit.distance * Mathf.Cos ( (Vector3.Angle(transform.forward, CameraHolder.transform.forward) * Mathf.Deg2Rad));
 					// The target is the wall hit point pushed along the tunnel by the depth still
 					// missing from 2. Motion is capped at 6 units per second.
-					LamperSteering = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - distY), Time.deltaTime * 6);
-					transform.position = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - distY), Time.deltaTime * 6);
+					LamperSteering = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - hitDepth), Time.deltaTime * 6);
+					transform.position = Vector3.MoveTowards(transform.position, hit.point + GameManager.instance.TunnelDirection.normalized * (2 - hitDepth), Time.deltaTime * 6);
 				}
 				else{
 					transform.position = Vector3.MoveTowards(transform.position, CameraHolder.transform.position + CameraHolder.transform.forward * distance, Time.deltaTime * 6);
