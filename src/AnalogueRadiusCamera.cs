@@ -29,11 +29,11 @@ public class AnalogueRadiusCamera : ICamera {
 		// Reaching targetTransform directly relies on TargetTransform having filled it earlier in
 		// the same expression.
 		Vector3 preferredPosition = TargetTransform.position - CameraTransform.forward * followDistance + targetTransform.up * Height;
-		Vector3 currentPosition = new Vector3(preferredPosition.x, preferredPosition.y, 0);
+		Vector3 preferredPositionXY = new Vector3(preferredPosition.x, preferredPosition.y, 0);
 		// Distance is measured in the XY plane from the Z axis; beyond Radius x and y are pulled
 		// back onto the circle, e.g. (3,0) with radius 1.5 becomes (1.5,0).
-		if(Vector3.Distance(currentPosition, Vector3.zero) > Radius) {
-			Vector3 bound = Vector3.ClampMagnitude(currentPosition, Radius);
+		if(Vector3.Distance(preferredPositionXY, Vector3.zero) > Radius) {
+			Vector3 bound = Vector3.ClampMagnitude(preferredPositionXY, Radius);
 			preferredPosition.x = bound.x;
 			preferredPosition.y = bound.y;
 		}

@@ -13,9 +13,9 @@ public class DirectBehindCamera : ICamera {
 	}
 	
 	void LateUpdate () {
-		Vector3 behindPosition = Target.transform.position;
+		Vector3 targetPosition = Target.transform.position;
 		// Copies the target's position plus a world-space Offset each frame, ignoring the target's
 		// rotation.
-		transform.position = behindPosition + Offset;
+		transform.position = targetPosition + Offset;
 	}
 }

@@ -27,11 +27,11 @@ public class DiveGUI : MonoBehaviour {
 	{		
 		// x is halved and the right camera adds 0.5, so PercentFromRight 0.4 gives 0.2 left and
 		// 0.7 right; z sits 0.25 units from the camera.
-		Vector3 anchor = new Vector3((PercentFromRight/(float)2), PercentFromBottom, (float)0.25) ;
+		Vector3 anchor = new Vector3((PercentFromRight/2), PercentFromBottom, 0.25f) ;
 
 		if (isRightCamera == true)
 		{
-			anchor.x += (float) 0.5 ;
+			anchor.x += 0.5f ;
 		}
 		else
 		{

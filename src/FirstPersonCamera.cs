@@ -13,8 +13,8 @@ public class FirstPersonCamera : ICamera {
 	}
 	
 	void LateUpdate () {
-		Vector3 behindPosition = Target.transform.position;
+		Vector3 targetPosition = Target.transform.position;
 		// Offset is in world space, so turning the target does not move the view point.
-		transform.position = behindPosition + Offset;
+		transform.position = targetPosition + Offset;
 	}
 }

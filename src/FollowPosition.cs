@@ -14,7 +14,7 @@ public class FollowPosition : MonoBehaviour {
 	public float radiusLimit = 1.5f;
 	//	Tilt variables
 	private float angleX, angleZ;
-	private float vectorMag, minD;
+	private float distanceFromCenter, minD;
 	private Vector3 idealEuler = Vector3.zero;
 	private Vector3 correctRotation = Vector3.zero;
 	private Vector3 directionVector = Vector3.zero;
@@ -48,16 +48,16 @@ public class FollowPosition : MonoBehaviour {
 		// x and y.
 		centerPoint = new Vector3 (0, 0, transform.position.z);
 		
-		Vector3 personToCenter = newPosition - centerPoint;
-		vectorMag = personToCenter.magnitude;
+		Vector3 centerToPerson = newPosition - centerPoint;
+		distanceFromCenter = centerToPerson.magnitude;
 		float distance = moveYZSpeed * Time.deltaTime;
 		minD = distance;
 
 		// A target outside radiusLimit is pulled back to the rim, moving at most one frame's
 		// distance from there toward the target.
-		if (personToCenter.magnitude > radiusLimit) {
+		if (centerToPerson.magnitude > radiusLimit) {
 
-			Vector3 limitPos = centerPoint + personToCenter.normalized * radiusLimit;
+			Vector3 limitPos = centerPoint + centerToPerson.normalized * radiusLimit;
 			limitPos.z = newPosition.z;
 			
 			newPosition = Vector3.MoveTowards(limitPos, newPosition, distance);
@@ -87,13 +87,13 @@ public class FollowPosition : MonoBehaviour {
 	{
 
 		if(directionVector.z >= 0.1f){
-			angleZ = 5 * (vectorMag*20);
+			angleZ = 5 * (distanceFromCenter*20);
 			if(angleZ>35){
 				angleZ=35;
 			}
 		}
 		else if(directionVector.z < -0.1f){
-			angleZ = -5 * (vectorMag*20);
+			angleZ = -5 * (distanceFromCenter*20);
 			if(angleZ<-35){
 				angleZ=-35;
 			}
@@ -103,13 +103,13 @@ public class FollowPosition : MonoBehaviour {
 		}
 		
 		if(directionVector.x >= 0.1f){
-			angleX =  -5 * (vectorMag*20);
+			angleX =  -5 * (distanceFromCenter*20);
 			if(angleX < -35){
 				angleX=-35;
 			}
 		}
 		else if(directionVector.x < -0.1f){
-			angleX = 5 * (vectorMag*20);
+			angleX = 5 * (distanceFromCenter*20);
 			if(angleX > 35){
 				angleX=35;
 			}
@@ -126,8 +126,8 @@ public class FollowPosition : MonoBehaviour {
 		idealEuler.z = correctRotation.z;
 		idealEuler.y = correctRotation.y;
 		// Create a new quaternion and convert idealEuler variables to Euler angles
-		Quaternion currentRotation = Quaternion.Euler(idealEuler);          
+		Quaternion targetRotation = Quaternion.Euler(idealEuler);          
 		// Eases toward the target rotation at a rate of about 3 per second instead of snapping.
-		gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation,currentRotation, Time.deltaTime*3);
+		gameObject.transform.rotation = Quaternion.Lerp(gameObject.transform.rotation,targetRotation, Time.deltaTime*3);
 	}
 }
