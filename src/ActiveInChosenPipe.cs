@@ -24,14 +24,14 @@ public class ActiveInChosenPipe : LogicListener
 
             if (type == "Notification")
             {
-                string n = (string)logicEvent["Notification"];
+                string notification = (string)logicEvent["Notification"];
 
-                if (n == "PipeEntered")
+                if (notification == "PipeEntered")
                 {
-                    string p = (string)logicEvent["Pipe"];
+                    string enteredPipeTag = (string)logicEvent["Pipe"];
                     // The second argument is true for every pipe except the chosen one, so
                     // children sleep unless the entered pipe's tag equals ChosenPipeTag.
-                    ChildcareHelper.SleepFirstLevelOfChildren(gameObject, p != ChosenPipeTag);
+                    ChildcareHelper.SleepFirstLevelOfChildren(gameObject, enteredPipeTag != ChosenPipeTag);
                 }
             }
         }

@@ -72,11 +72,11 @@ public class MovingForwardObject : MonoBehaviour
         {
             if (playerTransform.position.z - objectTransform.position.z> -30)
             {
-                Vector3 localPosition = objectTransform.position;
+                Vector3 position = objectTransform.position;
 
-                localPosition.z -= moveSpeed * Time.deltaTime;
+                position.z -= moveSpeed * Time.deltaTime;
 
-                objectTransform.position = localPosition;
+                objectTransform.position = position;
             }
         }
 

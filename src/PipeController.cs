@@ -162,12 +162,12 @@ public class PipeController : LogicSpeaker
     {
         // Pools are matched by tag; a pipe with an unknown tag gets a null pool here.
         GameObject pipePool = GetPipePool (pipe);
-        ObstacleSequenceLogicListener osll = pipePool.GetComponent<ObstacleSequenceLogicListener> ();
+        ObstacleSequenceLogicListener sequencer = pipePool.GetComponent<ObstacleSequenceLogicListener> ();
         // Pools without an ObstacleSequenceLogicListener spawn nothing, so there is nothing to
         // return.
-        if (osll != null) {
+        if (sequencer != null) {
             Queue<GameObject> spawnPoints = pipe.ObstacleSpawnPoints;
-            StartCoroutine (ReturnAllObstacle (spawnPoints, osll));
+            StartCoroutine (ReturnAllObstacle (spawnPoints, sequencer));
         }
     }
 
@@ -278,12 +278,12 @@ public class PipeController : LogicSpeaker
         AssignPipes();
     }
 
-    private int i = 0;
+    private int musicTransitionCount = 0;
     public void transitionPipeMusic () {
         nextEndOfPipe = currentPipe.GetPipeEndZPosition ();
         AudioClip newSong = currentPipe.GetComponent<ChunkedPipe>().Song;
         AudioManager.instance.SwitchSongs (newSong, 0.5f);
-        i++;
+        musicTransitionCount++;
     }
     
     /// <summary>
@@ -320,7 +320,7 @@ public class PipeController : LogicSpeaker
     /// <param name="pipe">Pipe.</param>
     private void PopulatePipe (Pipe pipe){
         GameObject poolHandle = GetPipePool (pipe);
-        ObstacleSequenceLogicListener osll = poolHandle.GetComponent<ObstacleSequenceLogicListener> ();
+        ObstacleSequenceLogicListener sequencer = poolHandle.GetComponent<ObstacleSequenceLogicListener> ();
 
         List<GameObject> pool = ChildcareHelper.ReturnFirstLevelOfChildren(poolHandle);
 
@@ -328,7 +328,7 @@ public class PipeController : LogicSpeaker
         // finishes leaves the first one's points to it.
         obstacleSpawnPositions = pipe.ObstacleSpawnPoints;
 
-        StartCoroutine (SpawnObstacles (osll, obstacleSpawnPositions));
+        StartCoroutine (SpawnObstacles (sequencer, obstacleSpawnPositions));
     }
 
     private IEnumerator SpawnObstacles(ObstacleSequenceLogicListener sequencer, Queue<GameObject> spawnPositions){
@@ -365,7 +365,7 @@ public class PipeController : LogicSpeaker
         {
             // One offset is shared by the whole sequence, so its obstacles shift together by up to
             // SpawnRandomizer along z.
-            Vector3 RandomizationFactor = new Vector3 (0, 0, Random.Range (-SpawnRandomizer, SpawnRandomizer));
+            Vector3 randomOffset = new Vector3 (0, 0, Random.Range (-SpawnRandomizer, SpawnRandomizer));
 
             if (spawnTransform != null) {
                 spawnTransform.localRotation = randomRotation;
@@ -374,7 +374,7 @@ public class PipeController : LogicSpeaker
             for (int i = 0, sequenceLength = sequence.Length; i < sequenceLength; i++) {
                 GameObject obstacle = sequence [i];
                 Transform obstacleTransform = obstacle.transform;
-                bool success = SpawnObstacle(obstacleTransform, spawnTransform, RandomizationFactor);
+                bool success = SpawnObstacle(obstacleTransform, spawnTransform, randomOffset);
                 if(!success){
                     sequencer.ReturnToPool(obstacle);
                 }
@@ -393,21 +393,21 @@ public class PipeController : LogicSpeaker
         }
     }
 
-    private bool SpawnObstacle(Transform obstacleTransform, Transform spawnTransform, Vector3 RandomizationFactor){
+    private bool SpawnObstacle(Transform obstacleTransform, Transform spawnTransform, Vector3 randomOffset){
 
         if (spawnTransform != null) 
         {
             // Local position and rotation are saved before reparenting so the layout inside the
             // sequence is kept relative to the new spawn point.
-            Vector3 vectorThing = obstacleTransform.localPosition;
-            Quaternion rotationThing = obstacleTransform.localRotation;
+            Vector3 savedLocalPosition = obstacleTransform.localPosition;
+            Quaternion savedLocalRotation = obstacleTransform.localRotation;
             obstacleTransform.parent = spawnTransform;
             
-            obstacleTransform.localPosition = vectorThing + RandomizationFactor;
+            obstacleTransform.localPosition = savedLocalPosition + randomOffset;
             // Coins take on the spawn point's random roll; other obstacles keep their own
             // rotation.
             if (obstacleTransform.name != "Coin") {
-                obstacleTransform.localRotation = rotationThing;
+                obstacleTransform.localRotation = savedLocalRotation;
             }
 
             return true;

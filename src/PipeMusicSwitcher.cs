@@ -81,14 +81,14 @@ public class PipeMusicSwitcher : MonoBehaviour
             treasurePipeSource.clip = nextSong;
             treasurePipeSource.Play();
 
-            float tempf = 0;
-            while (tempf < 1)
+            float fadeProgress = 0;
+            while (fadeProgress < 1)
             {
-                mainPipeSource.volume = 0.5f * (1 - tempf);
-                treasurePipeSource.volume = 0.5f * tempf;
+                mainPipeSource.volume = 0.5f * (1 - fadeProgress);
+                treasurePipeSource.volume = 0.5f * fadeProgress;
                 // Steps of 0.05 give about twenty frames per fade; the final volumes are set after
                 // the loop because float steps may stop just short of 1.
-                tempf += 0.05f;
+                fadeProgress += 0.05f;
 
                 yield return new WaitForEndOfFrame();
             }
@@ -105,12 +105,12 @@ public class PipeMusicSwitcher : MonoBehaviour
             treasurePipeSource.volume = 0.5f;
             treasurePipeSource.clip = currentSong;
 
-            float tempf = 0;
-            while (tempf < 1)
+            float fadeProgress = 0;
+            while (fadeProgress < 1)
             {
-                mainPipeSource.volume = 0.5f * tempf;
-                treasurePipeSource.volume = 0.5f * (1 - tempf);
-                tempf += 0.05f;
+                mainPipeSource.volume = 0.5f * fadeProgress;
+                treasurePipeSource.volume = 0.5f * (1 - fadeProgress);
+                fadeProgress += 0.05f;
 
                 yield return new WaitForEndOfFrame();
             }

@@ -7,12 +7,12 @@ public class SpawnSpawnPoints : MonoBehaviour {
         // Requires a Pipe on this object or a parent.
         Pipe pipe = GetComponentInParent<Pipe>();
 
-        float pipeWidth = pipe.GetPipeZSize();
+        float pipeLength = pipe.GetPipeZSize();
 
         // A Z size of 100 with distance 24 gives 4 points at local z -48, -24, 0 and 24. With an
         // odd count, integer division drops one point.
-        int spawnPoints = (int)(pipeWidth / distance);
-        int spawnPointsInEachDirection = spawnPoints / 2;
+        int spawnPointCount = (int)(pipeLength / distance);
+        int spawnPointsInEachDirection = spawnPointCount / 2;
         
         for (int i = -spawnPointsInEachDirection; i < spawnPointsInEachDirection; i++)
         {
