@@ -17,8 +17,8 @@ public class CalibrationDisplay : MonoBehaviour {
     float xAccel;
     float lastXAccel;
     float lastStableXAccel;
-    float xRangeSmall = 0.05f;
-    float xRangeLarge = 0.1f;
+    float moveThreshold = 0.05f;
+    float driftThreshold = 0.1f;
 
     float yAccel;
     float lastYAccel;
@@ -64,13 +64,13 @@ public class CalibrationDisplay : MonoBehaviour {
 
         // A change of more than 0.05 between frames on either axis counts as movement. It also
         // becomes the new stable reference.
-        if (Mathf.Abs(lastXAccel - xAccel) > xRangeSmall)
+        if (Mathf.Abs(lastXAccel - xAccel) > moveThreshold)
         {
             lastStableXAccel = xAccel;
             didStabilize = false;
         }
 
-        if (Mathf.Abs(lastYAccel - yAccel) > xRangeSmall)
+        if (Mathf.Abs(lastYAccel - yAccel) > moveThreshold)
         {
             lastStableYAccel = yAccel;
             didStabilize = false;
@@ -79,12 +79,12 @@ public class CalibrationDisplay : MonoBehaviour {
 
         // This also fails when the reading has drifted from the last stable reading by more than
         // 0.1 beyond the per-frame change, which catches slow drift.
-        if (Mathf.Abs(Mathf.Abs(xAccel - lastXAccel) - Mathf.Abs(xAccel - lastStableXAccel)) > xRangeLarge)
+        if (Mathf.Abs(Mathf.Abs(xAccel - lastXAccel) - Mathf.Abs(xAccel - lastStableXAccel)) > driftThreshold)
         {
             didStabilize = false;
         }
 
-        if (Mathf.Abs(Mathf.Abs(yAccel - lastYAccel) - Mathf.Abs(yAccel - lastStableYAccel)) > xRangeLarge)
+        if (Mathf.Abs(Mathf.Abs(yAccel - lastYAccel) - Mathf.Abs(yAccel - lastStableYAccel)) > driftThreshold)
         {
             didStabilize = false;
         }

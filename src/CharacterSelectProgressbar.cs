@@ -10,20 +10,20 @@ public class CharacterSelectProgressbar : ProgressBar {
 
 	public AudioClip characterIntro;
 	private AudioSource[] aSources;
-	private AudioSource audio1;
-	private AudioSource audio2;
+	private AudioSource effectsSource;
+	private AudioSource introSource;
 
 	private void Start(){
 		// The Player-tagged child of this bar's parent is the character the bar stands for.
-		GameObject parent = ChildcareHelper.ReturnFirstTaggedChildren (gameObject.transform.parent.gameObject, "Player");
+		GameObject character = ChildcareHelper.ReturnFirstTaggedChildren (gameObject.transform.parent.gameObject, "Player");
 		aSources = GetComponents<AudioSource>();
-		audio1 = aSources[0];
-		audio2 = aSources[1];
+		effectsSource = aSources[0];
+		introSource = aSources[1];
 		// With no stored choice, defaultSelected keeps its inspector value.
 		if(GameManager.instance.selectedLamper == string.Empty){
 			return;
 		}
-		if(parent.name == GameManager.instance.selectedLamper){
+		if(character.name == GameManager.instance.selectedLamper){
 			defaultSelected = true;
 		}else{
 			defaultSelected = false;
@@ -45,7 +45,7 @@ public class CharacterSelectProgressbar : ProgressBar {
 						// Every Target event re-evaluates focus, so looking away stops filling.
 						isSelecting = (target != null) && (target.transform.parent != null) && (target == selectionCollider);
 						if(isSelecting && GetComponent<AudioSource>() != null){
-							audio1.PlayOneShot(filling);
+							effectsSource.PlayOneShot(filling);
 						}
 					break;
 					case "Selected":
@@ -56,7 +56,7 @@ public class CharacterSelectProgressbar : ProgressBar {
 							if(selectedObject != gameObject){
 								ResetProgressBar();
 							}else if(GetComponent<AudioSource>() != null){
-								audio1.PlayOneShot(selected);
+								effectsSource.PlayOneShot(selected);
 							}
 						}
 					break;
@@ -70,7 +70,7 @@ public class CharacterSelectProgressbar : ProgressBar {
 	/// </summary>
 	protected override void Selected(){
 		isSelected = true;
-		audio2.PlayOneShot(characterIntro);
+		introSource.PlayOneShot(characterIntro);
 		selectedParticleEffect.SetActive(true);
 		selectingParticleEffect.SetActive(false);
 		Dictionary<string, object> aInfo = new Dictionary<string, object>();

@@ -21,15 +21,15 @@ public class CharacterSelection : LogicListener {
 	}
 
 	private void Init(){
-		List<GameObject> levels = ChildcareHelper.ReturnFirstLevelOfChildren(gameObject);
-		for(int i = 0; i < levels.Count; i++){
-			List<GameObject> subLevels = ChildcareHelper.ReturnFirstLevelOfChildren(levels[i]);
-			for(int j = 0; j < subLevels.Count; j++){
+		List<GameObject> children = ChildcareHelper.ReturnFirstLevelOfChildren(gameObject);
+		for(int i = 0; i < children.Count; i++){
+			List<GameObject> grandchildren = ChildcareHelper.ReturnFirstLevelOfChildren(children[i]);
+			for(int j = 0; j < grandchildren.Count; j++){
 				// Any grandchild whose name contains "Lamper" counts as a character and starts in
 				// its stand animation.
-				if(subLevels[j].name.Contains("Lamper")){
-					LamperList.Add(subLevels[j]);
-					subLevels[j].GetComponent<Animator>().SetTrigger("stand");
+				if(grandchildren[j].name.Contains("Lamper")){
+					LamperList.Add(grandchildren[j]);
+					grandchildren[j].GetComponent<Animator>().SetTrigger("stand");
 				}
 			}
 		}
@@ -67,12 +67,12 @@ public class CharacterSelection : LogicListener {
 							GameObject selected = (GameObject) info["Selected"];
 							// Searches the selected bar's siblings for its Lamper. Every matching
 							// sibling is applied in turn, so the last match ends up on the stand.
-							List<GameObject> levels = ChildcareHelper.ReturnFirstLevelOfChildren(selected.transform.parent.gameObject);
-							for(int i = 0; i < levels.Count; i++){
-								if(levels[i].name.Contains("Lamper")){
-									selectedCharacter = levels[i].name;
-									levels[i].GetComponent<Animator>().SetTrigger("select");
-									UpdateStand(levels[i]);
+							List<GameObject> siblings = ChildcareHelper.ReturnFirstLevelOfChildren(selected.transform.parent.gameObject);
+							for(int i = 0; i < siblings.Count; i++){
+								if(siblings[i].name.Contains("Lamper")){
+									selectedCharacter = siblings[i].name;
+									siblings[i].GetComponent<Animator>().SetTrigger("select");
+									UpdateStand(siblings[i]);
 									selectedCamera = selectedCharacter + "Camera";
 								}
 							}

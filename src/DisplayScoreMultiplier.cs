@@ -41,9 +41,9 @@ public class DisplayScoreMultiplier : MonoBehaviour {
 		// UpdateFrequency + 2 fixed steps; e.g. 3 gives every fifth step.
 		if (updateCount++ > UpdateFrequency) {
 		
-			float speed = ScoreMultiplier;
+			float multiplier = ScoreMultiplier;
 
-			if (speed != -1)	Content = speed.ToString ();
+			if (multiplier != -1)	Content = multiplier.ToString ();
 			else	Content = string.Empty ;
 			
 			updateCount = 0 ;

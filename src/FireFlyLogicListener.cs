@@ -93,10 +93,10 @@ public class FireFlyLogicListener : LogicListener
     {
         // Renderer.material makes a per-renderer instance, so the original's shared material keeps
         // its shader.
-        Renderer[] rkids = target.GetComponentsInChildren<Renderer>();
-        foreach (Renderer n in rkids)
+        Renderer[] renderers = target.GetComponentsInChildren<Renderer>();
+        foreach (Renderer childRenderer in renderers)
         {
-            n.material.shader = shader;
+            childRenderer.material.shader = shader;
         }
 
         MonoBehaviour[] scripts = target.GetComponentsInChildren<MonoBehaviour>();
@@ -178,25 +178,25 @@ public class FireFlyLogicListener : LogicListener
 
         this.gameObject.transform.parent.gameObject.GetComponent<MeshSelectorController>().unselectAllOtherFireflies(this.gameObject.name);
 
-        Dictionary<string, object> sel = new Dictionary<string, object>();
-        sel["Type"] = "Notification";
-        sel["Notification"] = "Selected";
-        sel["Selected"] = this.gameObject;
-        AsyncRaiseLogicEvent(sel);
+        Dictionary<string, object> notification = new Dictionary<string, object>();
+        notification["Type"] = "Notification";
+        notification["Notification"] = "Selected";
+        notification["Selected"] = this.gameObject;
+        AsyncRaiseLogicEvent(notification);
     }
 
-    IEnumerator ProcessSelecting(Dictionary<string, object> logEv)
+    IEnumerator ProcessSelecting(Dictionary<string, object> logicEvent)
     {
         while (!selected)
         {
             // Real time: 25 per second reaches 100 after four seconds of staring.
             selectionTimer += 25 * Time.unscaledDeltaTime;
-            stareProgressBar.fillPercent = (float)selectionTimer;
+            stareProgressBar.fillPercent = selectionTimer;
             if (selectionTimer >= 100f)
             {
                 copy.SetActive(true);
                 // Selected sets selected to true, which ends the loop after this frame's yield.
-                Selected(logEv);
+                Selected(logicEvent);
             }
             yield return new WaitForEndOfFrame();
         }

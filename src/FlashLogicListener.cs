@@ -30,7 +30,7 @@ public class FlashLogicListener : LogicListener {
 					break;
 
 				case "Return":
-					HandleReady();
+					HandleReturn();
 					break;
 
 				default:
@@ -82,7 +82,7 @@ public class FlashLogicListener : LogicListener {
 		}, false);
 	}
 
-	void HandleReady(){
+	void HandleReturn(){
 		// Raises "Ready" after the fade completes, which the logic turns into a "Start" action.
 		FadeOut(delegate(){
 			Dictionary<string, object> info = new Dictionary<string, object>();       

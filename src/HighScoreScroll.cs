@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class HighScoreScroll : LogicListener
 {
-    private bool FadeText = true;
+    private bool fadingOut = true;
     private bool isUnRolled;
     private bool isCoroutineActive;
     public AudioClip UnrollSound;
@@ -105,7 +105,7 @@ public class HighScoreScroll : LogicListener
         {
             animator.SetBool("open", true); ;
         }
-        FadeText = false;
+        fadingOut = false;
         // Move to open position
         while (Vector3.Distance(transform.position, MoveToOffset) > 0.1f)
         {
@@ -126,7 +126,7 @@ public class HighScoreScroll : LogicListener
         // Fade in text
         foreach (TextMesh tMesh in text)
         {
-            // Fade-in starts only after arrival. A roll sets FadeText true, which stops it.
+            // Fade-in starts only after arrival. A roll sets fadingOut true, which stops it.
             StartCoroutine(FadeInText(tMesh));
         }
     }
@@ -137,7 +137,7 @@ public class HighScoreScroll : LogicListener
         {
             animator.SetBool("open", false);
         }
-        FadeText = true;
+        fadingOut = true;
         foreach (TextMesh tMesh in text)
         {
             // Fade-out starts at once. Its 0.1 step needs at least 10 waits to clear, compared
@@ -164,7 +164,7 @@ public class HighScoreScroll : LogicListener
 
     IEnumerator FadeInText(TextMesh tMesh)
     {
-        while (FadeText == false && tMesh.color.a < 1)
+        while (fadingOut == false && tMesh.color.a < 1)
         {
             Color color = tMesh.color;
             float alpha = Mathf.MoveTowards(color.a, 1, 0.01f);
@@ -175,7 +175,7 @@ public class HighScoreScroll : LogicListener
 
     IEnumerator FadeOutText(TextMesh tMesh)
     {
-        while (FadeText == true && tMesh.color.a > 0)
+        while (fadingOut == true && tMesh.color.a > 0)
         {
             Color color = tMesh.color;
             float alpha = Mathf.MoveTowards(color.a, 0, 0.1f);

@@ -17,13 +17,13 @@ public class ScoreBoard : MonoBehaviour {
 	/// </summary>
 	void InitScores ()
 	{
-		string tmp = string.Empty;
+		string boardText = string.Empty;
 		int index = 1;
 		foreach (int score in scores) 
 		{
-			tmp += index + ") " + score + "\n";
+			boardText += index + ") " + score + "\n";
             index++;
 		}
-		gameObject.GetComponent<TextMesh>().text = tmp;
+		gameObject.GetComponent<TextMesh>().text = boardText;
 	}
 }

@@ -47,15 +47,15 @@ public class SelectedStandLogicListener : LogicListener
     /// </summary>
     void HandleSelect(Dictionary<string, object> logicEvent)
     {
-        var notification = (GameObject)logicEvent["Selected"];
+        var selectedObject = (GameObject)logicEvent["Selected"];
         
-        if (notification.tag == CurrentlySelectedLamper.tag)
+        if (selectedObject.tag == CurrentlySelectedLamper.tag)
         {
             Destroy(CurrentlySelectedLamper);
             // The copy takes the source's name without "(Clone)" and sits at the stand's local
             // origin with no rotation.
-            CurrentlySelectedLamper = Instantiate(notification);
-            CurrentlySelectedLamper.name = notification.name;
+            CurrentlySelectedLamper = Instantiate(selectedObject);
+            CurrentlySelectedLamper.name = selectedObject.name;
 
             CurrentlySelectedLamper.transform.parent = transform;
             CurrentlySelectedLamper.transform.localPosition = Vector3.zero;
@@ -65,7 +65,7 @@ public class SelectedStandLogicListener : LogicListener
             // of its own.
             var scripts = CurrentlySelectedLamper.GetComponentsInChildren<MonoBehaviour>();
 
-            for (int i = 0, y = scripts.Length; i < y; i++)
+            for (int i = 0, length = scripts.Length; i < length; i++)
             {
                 scripts[i].enabled = false;
             }

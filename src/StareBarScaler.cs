@@ -102,7 +102,7 @@ public class StareBarScaler : MonoBehaviour
 
         if (fillPercentUpdating)
         {
-            adjustFillBar2();
+            adjustFillBar();
         }
     }
 
@@ -121,7 +121,7 @@ public class StareBarScaler : MonoBehaviour
         xScale = Mathf.Cos(Mathf.Deg2Rad * rotationY);
         zScale = Mathf.Sin(Mathf.Deg2Rad * rotationY);
 
-        adjustFillBar2();
+        adjustFillBar();
     }
 
     /// <summary>
@@ -167,7 +167,7 @@ public class StareBarScaler : MonoBehaviour
     /// <summary>
     /// Width is percent times maxWidth, so 50% gives 0.335.
     /// </summary>
-    private void adjustFillBar2()
+    private void adjustFillBar()
     {
         Visible = currentFillPercent > 0 || alwaysVisible;
 
