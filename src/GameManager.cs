@@ -11,8 +11,7 @@ public class GameManager : MonoBehaviour {
                 if (_instance == null) {
                         GameObject go = new GameObject();
                         go.name = "GameManager";
-                        var gameManager = go.AddComponent<GameManager>();
-                        _instance = gameManager;
+                        _instance = go.AddComponent<GameManager>();
                 }
                 return _instance;
         }

@@ -62,16 +62,14 @@ public class GameStage : MonoBehaviour {
     private void UpdateHUD() {
         //If the character is still alive then update the hud with its information
         if (GameManager.instance.isAlive) {
-            string distScore = GameManager.instance.GetCurrentDistance().ToString();
-            string coinText =  GameManager.instance.coins.ToString();
-            coinsTextScr.text = coinText;
+            GameManager.instance.GetCurrentDistance();
+            coinsTextScr.text = GameManager.instance.coins.ToString();
 
         } else {//If the player is dead then show the death screen with the character's coins
             youDiedObject.SetActive(true);
             yourBestObject.SetActive(true);
           
-            string coinText = GameManager.instance.coins.ToString();
-            coinsTextScr.text = coinText;
+            coinsTextScr.text = GameManager.instance.coins.ToString();
         }
     }
     

@@ -38,7 +38,7 @@ public abstract class Logic : MonoBehaviour
         };
     }
 
-    public delegate void LogicEventHandler(Dictionary<string, object> type);
+    public delegate void LogicEventHandler(Dictionary<string, object> info);
 
     
 

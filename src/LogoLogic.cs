@@ -111,10 +111,10 @@ public class LogoLogic : Logic {
 
 			case "ToStatic":
 				if(readyToEnd){
-					Dictionary<string, object> notInfo = new Dictionary<string, object>();
-					notInfo["Type"] = "Notification";
-					notInfo["Notification"] = "Return";
-					RaiseLogicEvent(notInfo);
+					Dictionary<string, object> notificationInfo = new Dictionary<string, object>();
+					notificationInfo["Type"] = "Notification";
+					notificationInfo["Notification"] = "Return";
+					RaiseLogicEvent(notificationInfo);
 				}
 				break;
 			}

@@ -18,8 +18,7 @@ public class ScoreManager : MonoBehaviour
 			{
 				GameObject go = new GameObject();
 				go.name = "ScoreManager";
-				ScoreManager scoreManager = go.AddComponent<ScoreManager>();
-				_instance = scoreManager;
+				_instance = go.AddComponent<ScoreManager>();
 			}
 			return _instance;
 		}

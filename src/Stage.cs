@@ -53,7 +53,7 @@ public abstract class Stage : MonoBehaviour {
 	#endregion
 
 	#region event handling
-	protected abstract void LogicEventHandler (Dictionary<string, object> type);
+	protected abstract void LogicEventHandler (Dictionary<string, object> info);
 
 	/// <summary>
 	/// Reports only "Notification" and "Action" events, with the scene name, the type and its
@@ -67,7 +67,7 @@ public abstract class Stage : MonoBehaviour {
 			if(type == "Notification" || type == "Action"){
 				
 				e.AddLayer(type);
-				e.AddLayer((string)info[(string)info["Type"]]);
+				e.AddLayer((string)info[type]);
 				
 				AM.AnalysisManager.ReportDesign(e);
 			}
