@@ -188,7 +188,6 @@ public static class ChildcareHelper
     /// </summary>
     public static void SleepFirstLevelOfChildren(GameObject parent, bool sleep = true)
     {
-        List<GameObject> FirstLevelOfChildren = new List<GameObject>();
         foreach (Transform child in parent.transform)
         {
             if (child.gameObject.activeSelf != (!sleep))
@@ -205,7 +204,6 @@ public static class ChildcareHelper
     /// </summary>
     public static System.Collections.IEnumerator AsyncSleepFirstLevelOfChildren(GameObject parent, bool sleep = true)
     {
-        List<GameObject> FirstLevelOfChildren = new List<GameObject>();
         foreach (Transform child in parent.transform)
         {
             if (child.gameObject.activeSelf != (!sleep))
@@ -234,19 +232,19 @@ public static class ChildcareHelper
 
     public static List<GameObject> ReturnFirstLevelOfTaggedChildren(GameObject parent, string tag)
     {
-        List<GameObject> FirstLevelOfChildren = new List<GameObject>();
+        List<GameObject> taggedChildren = new List<GameObject>();
         foreach (Transform child in parent.transform)
         {
             if (child.tag == tag)
             {
-                FirstLevelOfChildren.Add(child.gameObject);
+                taggedChildren.Add(child.gameObject);
             }
         }
-        if (FirstLevelOfChildren == null)
+        if (taggedChildren == null)
         {
             DeLogger.Log("Trying to return bad child", "ChildcareHelper : ReturnFirstLevelOfChildren");
         }
-        return FirstLevelOfChildren;
+        return taggedChildren;
     }
 
     public static GameObject ReturnFirstChild(GameObject parent)
@@ -298,14 +296,14 @@ public static class ChildcareHelper
     /// </summary>
     public static void DestroyChildren(GameObject parent, string exception = "favorite")
     {
-        List<GameObject> FirstLevelOfChildren = new List<GameObject>();
+        List<GameObject> childrenToDestroy = new List<GameObject>();
         foreach (Transform child in parent.transform)
         {
             if (child.name != exception)
             {
-                FirstLevelOfChildren.Add(child.gameObject);
+                childrenToDestroy.Add(child.gameObject);
             }
         }
-        FirstLevelOfChildren.ForEach(obj => UnityEngine.Object.Destroy(obj));
+        childrenToDestroy.ForEach(obj => UnityEngine.Object.Destroy(obj));
     }
 }

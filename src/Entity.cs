@@ -355,7 +355,6 @@ public class Entity : LogicListener
         
         // Layer 0 is read so the entry state is not reported as a change on the first frame.
         AnimatorStateInfo currentStateInfo = state.GetCurrentAnimatorStateInfo(0);
-        currentStateInfo.ToString();
         int savedStateId = currentStateInfo.nameHash;
 
         Report("Starting Id for Entity " + gameObject.name + " is " + ToStringStateId(savedStateId));
@@ -521,8 +520,8 @@ public class Entity : LogicListener
         {
             List<Animator> animators = new List<Animator>();
 
-            foreach (AbstractAnimationGroup animatinGroup in AnimationGroups) {
-                animators.AddRange(animatinGroup.GetAnimators());
+            foreach (AbstractAnimationGroup animationGroup in AnimationGroups) {
+                animators.AddRange(animationGroup.GetAnimators());
             }
             
             return animators;

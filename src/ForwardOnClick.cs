@@ -38,7 +38,6 @@ public class ForwardOnClick : MonoBehaviour {
 
 	void MoveCameraForward()
 	{
-		Vector3 forwardVel = new Vector3 (speed, speed, speed);
 		// Moves speed units per physics step.
 		camera.transform.position += camera.transform.forward * speed;
 	}

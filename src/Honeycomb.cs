@@ -48,9 +48,8 @@ public class Honeycomb : MonoBehaviour
             var wh = size.Split('x');
             var width = int.Parse(wh[0]);
             var height = int.Parse(wh[1]);
-            // "m" maps to Male (1), "f" to Female (2), and anything else to Undefined (0),
-            // matching the HCTargetGender order.
-            var gender = (HCTargetGender)(demo_gender.value == "m" ? 1 : demo_gender.value == "f" ? 2 : 0);
+            // "m" maps to Male, "f" to Female, and anything else to Undefined.
+            var gender = demo_gender.value == "m" ? HCTargetGender.Male : demo_gender.value == "f" ? HCTargetGender.Female : HCTargetGender.Undefined;
 
 
             // The SDK is initialised again on every request, using the current screen size and
@@ -58,8 +57,8 @@ public class Honeycomb : MonoBehaviour
             honeycomb_init(appid.value, comid.value, null, google_adid.value, ios_adid.value, Screen.width, Screen.height, 
                 SystemInfo.deviceModel, LanguageHelper.Get2LetterISOCodeFromSystemLanguage(), carrier.value, carrier_code.value,
                 (int)gender, int.Parse(demo_age.value));
-            // Type 1 corresponds to AdType.Image. No keywords are passed.
-            var result = honeycomb_requestAd(width, height, 1, new string[0], 0);
+            // No keywords are passed.
+            var result = honeycomb_requestAd(width, height, (int)AdType.Image, new string[0], 0);
             Debug.Log("native core result=" + result.bannerUrl);
             url = result.bannerUrl;
         }

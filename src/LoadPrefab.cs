@@ -20,7 +20,7 @@ public class LoadPrefab : MonoBehaviour{
 	/// Spawns every GameObject found under the Resources path in target.
 	/// </summary>
 	void LoadAsFolder(){
-		GameObject[] gameobjects = (GameObject[]) Resources.LoadAll<GameObject>(target);
+		GameObject[] gameobjects = Resources.LoadAll<GameObject>(target);
 		for ( int i = 0, j = gameobjects.Length; i < j; i++ ){
 			Instantiate(gameobjects[i]);
 		}		

@@ -8,19 +8,19 @@ public class OnStartUpdateMeshCollider : MonoBehaviour
     {
 
 
-        MeshFilter oldMesh = this.GetComponent<MeshFilter>();
+        MeshFilter meshFilter = this.GetComponent<MeshFilter>();
 
 
         // The collider gets a flipped copy of the mesh so collisions register from the inside
         // faces.
-        Mesh newMesh = revertNormal(oldMesh.mesh);
+        Mesh newMesh = flipNormals(meshFilter.mesh);
 
         MeshCollider mc = this.GetComponent<MeshCollider>();
 
         mc.sharedMesh = newMesh;
     }
 
-    Mesh revertNormal(Mesh mesh)
+    Mesh flipNormals(Mesh mesh)
     {
         System.Collections.Generic.List<Vector3> normals = new System.Collections.Generic.List<Vector3>(mesh.normals);
 

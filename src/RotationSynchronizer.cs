@@ -31,26 +31,26 @@ public class RotationSynchronizer : MonoBehaviour {
 	/// </summary>
 	private Vector3 Rotation {
 		get {
-			Vector3 localRotation = ObjectTransform.rotation.eulerAngles;
-			localRotation.x *= EmitAmplifier.x;
-			localRotation.y *= EmitAmplifier.y;
-			localRotation.z *= EmitAmplifier.z;
-			return localRotation;
+			Vector3 eulerAngles = ObjectTransform.rotation.eulerAngles;
+			eulerAngles.x *= EmitAmplifier.x;
+			eulerAngles.y *= EmitAmplifier.y;
+			eulerAngles.z *= EmitAmplifier.z;
+			return eulerAngles;
 		}
 		// Any nonzero ReceiveFilter component lets that axis be overwritten; its magnitude is
 		// ignored.
 		set {
-			Vector3 localRotation = ObjectTransform.rotation.eulerAngles;
+			Vector3 eulerAngles = ObjectTransform.rotation.eulerAngles;
 			if(ReceiveFilter.x != 0) {
-				localRotation.x = value.x;
+				eulerAngles.x = value.x;
 			}
 			if(ReceiveFilter.y != 0) {
-				localRotation.y = value.y;
+				eulerAngles.y = value.y;
 			}
 			if(ReceiveFilter.z != 0) {
-				localRotation.z = value.z;
+				eulerAngles.z = value.z;
 			}
-			ObjectTransform.rotation = Quaternion.Euler(localRotation);
+			ObjectTransform.rotation = Quaternion.Euler(eulerAngles);
 		}
 	}
 

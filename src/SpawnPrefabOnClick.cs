@@ -134,7 +134,7 @@ public class SpawnPrefabOnClick : MonoBehaviour
     {
         // Finds one active object with that name, since spawned copies carry no "(Clone)". Each
         // call destroys one match, not necessarily the newest.
-        GameObject prefab = GameObject.Find(PrefabName);
-        Destroy(prefab);
+        GameObject spawnedCopy = GameObject.Find(PrefabName);
+        Destroy(spawnedCopy);
     }
 }

@@ -9,7 +9,7 @@ public class SwipeListener : ShapelessUIElement
     /// </summary>
     protected override bool CheckSwipe()
     {
-        bool didSwipe = true;
+        bool notSwiped = true;
         if (IsSwiped(inputDownLocation, inputUpLocation))
         {
             InputEventType input = GetSwipeDirection(inputDownLocation, inputUpLocation);
@@ -19,7 +19,7 @@ public class SwipeListener : ShapelessUIElement
             dict["SwipeStart"] = inputDownLocation;
             dict["SwipeEnd"] = inputUpLocation;
             RaiseInputEvent(dict);
-            didSwipe = false;
+            notSwiped = false;
 
             if (input == UIComponent.InputEventType.SwipeUp)
             {
@@ -33,6 +33,6 @@ public class SwipeListener : ShapelessUIElement
             OnSwipe();
         }
 
-        return didSwipe;
+        return notSwiped;
     }
 }

@@ -8,7 +8,7 @@ using VRAd;
 
 /// <summary>
 /// Switches this object's TextMesh text, font, material and optionally mesh to the device language
-/// in Awake. A language that is not supported falls back to SuperiorLanguage.
+/// in Awake. A language that is not supported falls back to FallbackLanguage.
 /// </summary>
 public class TranslateToLocalLanguage : MonoBehaviour {
 
@@ -17,10 +17,10 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 
 	//------------------------ STATIC
 
-	private static SystemLanguage SuperiorLanguage = SystemLanguage.English;
+	private static SystemLanguage FallbackLanguage = SystemLanguage.English;
 
 	/// <summary>
-	/// Only these languages get assets and text. SuperiorLanguage must stay in this list, or the
+	/// Only these languages get assets and text. FallbackLanguage must stay in this list, or the
 	/// CurrentLanguage setter would recurse without end.
 	/// </summary>
 	private static SystemLanguage[] SupportedLanguages = { 
@@ -131,7 +131,7 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 					string meshPath = LanguageUIResourcePath + "Meshs/" + this.name + languageString;
 					// The order matters: a font that loads replaces the material with the font's
 					// own material. A null font, material or mesh leaves the current one.
-					ObjectMateral = Resources.Load<Material>(materialPath);
+					ObjectMaterial = Resources.Load<Material>(materialPath);
 					ObjectFont = Resources.Load<Font>(fontPath);
 					ObjectMesh = Resources.Load<Mesh>(meshPath);
 					this.Translate ();
@@ -140,7 +140,7 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 			}		
 			// This reassignment passes a supported value, so the recursion goes only one level
 			// deep.
-			CurrentLanguage = SuperiorLanguage;
+			CurrentLanguage = FallbackLanguage;
 		}
 	}
 
@@ -166,12 +166,12 @@ public class TranslateToLocalLanguage : MonoBehaviour {
 			if (value != null && objectTextMesh != null) {
 				objectTextMesh.font = value;
 				//! On VR, TextMesh font isn't refreshed wenn applied new font.
-				ObjectMateral = value.material;
+				ObjectMaterial = value.material;
 			}
 		}
 	}
 
-	private Material ObjectMateral {
+	private Material ObjectMaterial {
 		get {
 			return objectRenderer.material;
 		}

@@ -170,12 +170,10 @@ public class UIComponent : MonoBehaviour
 	/// </summary>
 	protected virtual bool IsSwiped(Vector3 from, Vector3 to) {
 		Camera cam = Camera.allCameras[0];
-		Vector3 from3D = from;
-		Vector3 to3D = to;
 
-		float horizontalSize = to3D.x - from3D.x;
+		float horizontalSize = to.x - from.x;
 		float horizontalAbsolute = Mathf.Abs(horizontalSize);
-		float verticalSize = to3D.y - from3D.y;;
+		float verticalSize = to.y - from.y;
 		float verticalAbsolute = Mathf.Abs(verticalSize);
 		bool wasHorizontalSwipe = horizontalAbsolute > verticalAbsolute && horizontalAbsolute > swipeTolerance;
 		bool wasVerticalSwipe = !wasHorizontalSwipe && verticalAbsolute > swipeTolerance;
@@ -190,7 +188,7 @@ public class UIComponent : MonoBehaviour
 	protected virtual InputEventType GetSwipeDirection(Vector3 from, Vector3 to) {
 		float horizontalSize = to.x - from.x;
 		float horizontalAbsolute = Mathf.Abs(horizontalSize);
-		float verticalSize = to.y - from.y;;
+		float verticalSize = to.y - from.y;
 		float verticalAbsolute = Mathf.Abs(verticalSize);
 		bool wasHorizontalSwipe = horizontalAbsolute > verticalAbsolute && horizontalAbsolute > swipeTolerance;
 		bool wasVerticalSwipe = !wasHorizontalSwipe && verticalAbsolute > swipeTolerance;
@@ -207,15 +205,11 @@ public class UIComponent : MonoBehaviour
 	/// Fires on button release, the same frame OnUp records inputUpLocation.
 	/// </summary>
 	protected virtual bool IsMouseClicked() {
-		bool isClickedAndHit = IsMouseLeftButtonClicked() && IsHitting(Input.mousePosition);
-	
-		return isClickedAndHit;
+		return IsMouseLeftButtonClicked() && IsHitting(Input.mousePosition);
 	}
 
 	protected virtual bool IsTapped() {
-		bool isTapped = IsUserTapping() && IsUserFinishedTapping() && IsHitting(GetTouchLocation());
-
-		return isTapped;
+		return IsUserTapping() && IsUserFinishedTapping() && IsHitting(GetTouchLocation());
 	}
 
 	protected virtual bool IsMouseLeftButtonClicked() {

@@ -74,9 +74,9 @@ namespace FenteRa
         /// Honeycomb reaches this through SendMessage("Load", url). Until it runs, visibility
         /// callbacks are ignored.
         /// </summary>
-        public virtual void Load(string xxx)
+        public virtual void Load(string url)
         {
-            Debug.Log("Load(" + xxx + ")", gameObject);
+            Debug.Log("Load(" + url + ")", gameObject);
             loaded = true;
         }
 
